@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CameraAnimation : MonoBehaviour {
+
+	public DirectorTool startAnimation;
+	public DirectorTool endAnimation;
+	
+}

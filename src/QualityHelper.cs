@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class QualityHelper : MonoBehaviour 
+{
+	public int qualityIndex;
+	
+	void OnEnable()
+	{
+		if(MenuModel.Instance.properties.QualityLevel != qualityIndex)
+		{
+			gameObject.SetActiveRecursively(false);
+		}
+	}
+}
