@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// Plays Unity's part: builds the scenes (Scenes), runs frames and carries out the typed commands.
+/// </summary>
+public static class GameHost
+{
+    public static TextWriter Out = System.Console.Out;
+
+    /// <summary>Forgets the last run and loads the first scene.</summary>
+    public static void Start(string scene)
+    {
+        Engine.Reset();
+        PlayerPrefs.Reload();
+        Scenes.RegisterResources();
+        Engine.SceneBuilder = Scenes.Build;
+        Engine.LoadLevelNow(scene);
+    }
+
+    public static void Frames(int n)
+    {
+        for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Step();
+    }
+
+    public static void Seconds(float s) { Frames(Math.Max(1, (int)Math.Ceiling(s / Engine.FrameTime))); }
+
+    /// <summary>Any object of the scene by its path, active or not.</summary>
+    public static GameObject Find(string path)
+    {
+        string[] parts = path.Trim('/').Split('/');
+        foreach (GameObject go in Engine.SceneObjects.Where(g => g.transform.parent == null && g.name == parts[0]))
+        {
+            Transform t = go.transform;
+            for (int i = 1; i < parts.Length && t != null; i++) t = t.Find(parts[i]);
+            if (t != null) return t.gameObject;
+        }
+        return null;
+    }
+
+    /// <summary>What NGUI's camera does on a tap: OnPress(true), OnClick, OnPress(false).</summary>
+    public static bool Click(string path)
+    {
+        GameObject go = Find(path);
+        if (go == null || !go.active)
+        {
+            Out.WriteLine("no active object " + path);
+            return false;
+        }
+        go.SendMessage("OnPress", true);
+        go.SendMessage("OnClick");
+        go.SendMessage("OnPress", false);
+        Frames(1);
+        return true;
+    }
+
+    /// <summary>Carries out one typed command; false when the host should stop.</summary>
+    public static bool Execute(string line)
+    {
+        string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0) return true;
+        string rest = line.Trim().Substring(w[0].Length).Trim();
+        switch (w[0])
+        {
+            case "frames": Frames(int.Parse(w[1])); break;
+            case "seconds": Seconds(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
+            case "click": Click(rest); break;
+            case "key":
+                Input.HoldKey(ParseKey(w[1]), 1);
+                Frames(1);
+                break;
+            case "hold":
+                Hold(w[1], int.Parse(w[2]));
+                break;
+            case "tilt":
+                Input.acceleration = new Vector3(F(w[1]), F(w[2]), F(w[3]));
+                break;
+            case "touch":
+                Input.SetTouch(F(w[1]), F(w[2]), int.Parse(w[3]));
+                Frames(int.Parse(w[3]) + 1);
+                break;
+            case "gui":
+                int at = rest.IndexOf(" @ ", StringComparison.Ordinal);
+                if (at < 0) GUI.Press(rest); else GUI.Press(rest.Substring(0, at), rest.Substring(at + 3));
+                Frames(1);
+                break;
+            case "show":
+                if (rest == "gui") foreach (string s in GUI.LastPass) Out.WriteLine(s);
+                else Show(rest);
+                break;
+            case "prefs":
+                foreach (string s in PlayerPrefs.Dump()) Out.WriteLine(s);
+                break;
+            case "scene": Out.WriteLine(Engine.LoadedLevel); break;
+            case "quit":
+                Application.Quit();
+                return false;
+            default:
+                Out.WriteLine("unknown command: " + w[0]);
+                break;
+        }
+        return !Engine.QuitRequested;
+    }
+
+    private static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+    private static KeyCode ParseKey(string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name, true); }
+
+    /// <summary>Holds a key, or an axis given as NAME=VALUE, for n frames.</summary>
+    private static void Hold(string name, int n)
+    {
+        int eq = name.IndexOf('=');
+        if (eq > 0) Input.HoldAxis(name.Substring(0, eq), F(name.Substring(eq + 1)), n);
+        else Input.HoldKey(ParseKey(name), n);
+        Frames(n);
+    }
+
+    /// <summary>Prints the active flags and the texts, sprites, sliders and checkboxes under the path.</summary>
+    public static void Show(string path)
+    {
+        GameObject go = Find(path);
+        if (go == null) { Out.WriteLine("no object " + path); return; }
+        Show(go.transform, path.Trim('/'), 0);
+    }
+
+    private static void Show(Transform t, string path, int depth)
+    {
+        var parts = new List<string> { path, t.gameObject.active ? "active" : "inactive" };
+        foreach (Component c in t.gameObject.GetComponents<Component>())
+        {
+            if (c is UILabel l) parts.Add("text=\"" + l.text + "\"");
+            else if (c is UISprite s) parts.Add("sprite=" + s.spriteName);
+            else if (c is UISlider sl) parts.Add("slider=" + sl.sliderValue.ToString(CultureInfo.InvariantCulture));
+            else if (c is UICheckbox cb) parts.Add("checked=" + cb.isChecked);
+            else if (c is GUIText gt) parts.Add("guiText=\"" + gt.text + "\"" + (gt.enabled ? "" : " (off)"));
+            else if (c is GUITexture gx && !gx.enabled) parts.Add("guiTexture off");
+        }
+        Out.WriteLine(new string(' ', depth * 2) + string.Join(" ", parts));
+        for (int i = 0; i < t.childCount; i++)
+            Show(t.GetChild(i), path + "/" + t.GetChild(i).name, depth + 1);
+    }
+
+    public static int Main(string[] args)
+    {
+        Start(args.Length > 0 ? args[0] : Scenes.First);
+        string line;
+        while (!Engine.QuitRequested && (line = System.Console.ReadLine()) != null)
+        {
+            try
+            {
+                if (!Execute(line)) break;
+            }
+            catch (Exception ex)
+            {
+                Out.WriteLine("error: " + ex.Message);
+            }
+        }
+        Network.Shutdown();
+        return 0;
+    }
+}
