@@ -25,6 +25,7 @@ public static partial class Scenes
     private static void RegisterBuilders()
     {
         builders[First] = () => new GameObject("Main Camera");
+        builders["sterowanie"] = BuildNetwork;
     }
 
     /// <summary>The prefabs the game loads through Resources.Load.</summary>

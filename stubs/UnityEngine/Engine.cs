@@ -401,6 +401,8 @@ namespace UnityEngine
             LoadedLevel = "";
             Time.Reset();
             Input.Reset();
+            Physics.Reset();
+            Network.Shutdown();
             GUI.Reset();
         }
     }

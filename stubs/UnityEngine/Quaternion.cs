@@ -267,13 +267,12 @@ namespace UnityEngine
             double r11 = 1 - 2 * (x * x + z * z);
             double r00 = 1 - 2 * (y * y + z * z);
             double r20 = 2 * (x * z - w * y);
-            double sinX = -r12;
-            if (sinX > 1.0) sinX = 1.0;
-            if (sinX < -1.0) sinX = -1.0;
-            double ax = Math.Asin(sinX);
+            // cos x from the row that does not depend on y: better conditioned than asin near +-90.
+            double cosX = Math.Sqrt(r10 * r10 + r11 * r11);
+            double ax = Math.Atan2(-r12, cosX);
             double ay;
             double az;
-            if (Math.Abs(sinX) < 0.999999)
+            if (cosX > 5e-4)
             {
                 ay = Math.Atan2(r02, r22);
                 az = Math.Atan2(r10, r11);
