@@ -29,20 +29,30 @@ public static class GameHost
 
     public static void Seconds(float s) { Frames(Math.Max(1, (int)Math.Ceiling(s / Engine.FrameTime))); }
 
-    /// <summary>Any object of the scene by its path, active or not.</summary>
+    /// <summary>Any object of the scene by its path, active or not; NAME#N is the N-th child of that name (from 1).</summary>
     public static GameObject Find(string path)
     {
         string[] parts = path.Trim('/').Split('/');
         foreach (GameObject go in Engine.SceneObjects.Where(g => g.transform.parent == null && g.name == parts[0]))
         {
             Transform t = go.transform;
-            for (int i = 1; i < parts.Length && t != null; i++) t = t.Find(parts[i]);
+            for (int i = 1; i < parts.Length && t != null; i++) t = Child(t, parts[i]);
             if (t != null) return t.gameObject;
         }
         return null;
     }
 
-    /// <summary>What NGUI's camera does on a tap: OnPress(true), OnClick, OnPress(false).</summary>
+    private static Transform Child(Transform t, string name)
+    {
+        int hash = name.LastIndexOf('#'), n;
+        if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out n)) return t.Find(name);
+        name = name.Substring(0, hash);
+        for (int i = 0; i < t.childCount; i++)
+            if (t.GetChild(i).name == name && --n == 0) return t.GetChild(i);
+        return null;
+    }
+
+    /// <summary>What NGUI's camera does on a tap: OnPress(true), then on release OnPress(false) and OnClick.</summary>
     public static bool Click(string path)
     {
         GameObject go = Find(path);
@@ -52,8 +62,8 @@ public static class GameHost
             return false;
         }
         go.SendMessage("OnPress", true);
-        go.SendMessage("OnClick");
         go.SendMessage("OnPress", false);
+        go.SendMessage("OnClick");
         Frames(1);
         return true;
     }
@@ -69,6 +79,11 @@ public static class GameHost
             case "frames": Frames(int.Parse(w[1])); break;
             case "seconds": Seconds(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
             case "click": Click(rest); break;
+            case "slide":
+                UISlider slider = w.Length > 2 ? Find(rest.Substring(0, rest.LastIndexOf(' ')))?.GetComponent<UISlider>() : null;
+                if (slider == null) Out.WriteLine("no slider " + rest);
+                else { slider.sliderValue = F(w[w.Length - 1]); Frames(1); }
+                break;
             case "key":
                 Input.HoldKey(ParseKey(w[1]), 1);
                 Frames(1);
@@ -80,7 +95,8 @@ public static class GameHost
                 Input.acceleration = new Vector3(F(w[1]), F(w[2]), F(w[3]));
                 break;
             case "touch":
-                Input.SetTouch(F(w[1]), F(w[2]), int.Parse(w[3]));
+                if (w.Length > 5) Input.SetTouch(F(w[1]), F(w[2]), int.Parse(w[3]), new Vector2(F(w[4]), F(w[5])));
+                else Input.SetTouch(F(w[1]), F(w[2]), int.Parse(w[3]));
                 Frames(int.Parse(w[3]) + 1);
                 break;
             case "gui":

@@ -24,12 +24,72 @@ public static partial class Scenes
 
     private static void RegisterBuilders()
     {
-        builders[First] = () => new GameObject("Main Camera");
+        builders[First] = BuildStart;
+        builders["intro"] = BuildIntro;
+        builders["Benchmark"] = BuildBenchmark;
+        builders["Preloader"] = BuildPreloader;
+        builders["garageHD"] = BuildGarage;
+        builders["garageSD"] = BuildGarage;
         builders["sterowanie"] = BuildNetwork;
+        foreach (string track in Tracks) builders[track] = () => Track(track);
+    }
+
+    /// <summary>A new object under parent (at the root when parent is null).</summary>
+    public static GameObject Node(Transform parent, string name)
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.parent = parent;
+        return go;
+    }
+
+    /// <summary>A new object under parent holding one component of type T.</summary>
+    public static T Add<T>(Transform parent, string name) where T : Component
+    {
+        return Node(parent, name).AddComponent<T>();
+    }
+
+    /// <summary>An NGUI button as the menus hold it: MyButtonNGUI with its sprite and colours.</summary>
+    public static MyButtonNGUI NguiButton(Transform parent, string name)
+    {
+        GameObject go = Node(parent, name);
+        go.AddComponent<UISprite>();
+        go.AddComponent<UIButton>();
+        return go.AddComponent<MyButtonNGUI>();
+    }
+
+    public static UILabel NguiLabel(Transform parent, string name, string text = "")
+    {
+        UILabel label = Add<UILabel>(parent, name);
+        label.text = text;
+        return label;
+    }
+
+    /// <summary>Sends functionName to target when go is clicked (NGUI's UIButtonMessage).</summary>
+    public static void OnClickSend(GameObject go, GameObject target, string functionName)
+    {
+        UIButtonMessage m = go.AddComponent<UIButtonMessage>();
+        m.target = target;
+        m.functionName = functionName;
     }
 
     /// <summary>The prefabs the game loads through Resources.Load.</summary>
     public static void RegisterResources()
     {
+        GameObject joystick = Engine.CreatePrefab("Joystick");
+        joystick.AddComponent<GUITexture>().pixelInset = new Rect(60f, 60f, 200f, 200f);
+        joystick.AddComponent<FixedJoystick>().joystickFixedPosition = new Vector2(160f, 160f);
+        Engine.RegisterResource("Joystick", joystick);
+        Bullet shot = Engine.CreatePrefab("projectile_prefab").AddComponent<Bullet>();
+        shot.energyDamage = 10;
+        Engine.RegisterResource("projectile_prefab", shot);
+        GameObject rocket = Engine.CreatePrefab("rocket_prefab");
+        rocket.AddComponent<SphereCollider>();
+        rocket.AddComponent<Rigidbody>().useGravity = false;
+        AutoAimBullet bullet = rocket.AddComponent<AutoAimBullet>();
+        bullet.speed = 80f;
+        bullet.aiSpeed = 60f;
+        bullet.lifeTime = 3f;
+        bullet.energyDamage = 20;
+        Engine.RegisterResource("rocket_prefab", rocket);
     }
 }

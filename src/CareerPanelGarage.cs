@@ -84,7 +84,7 @@ public class CareerPanelGarage : APanelGarage, IExecution
 					starID = 1;	
 					
 					//GET MONEY FOR PLACE
-					MenuModel.Instance.career.Money += MenuModel.Instance.career.getCurrentCup().moneyForPlace[2];
+					MenuModel.Instance.career.Money += MenuModel.Instance.career.getCurrentCup().moneyForPlace[0];
 					
 				}else if(places[1].profileName == MenuModel.Instance.profiles.player.profileName){
 					starID = 2;
@@ -96,7 +96,7 @@ public class CareerPanelGarage : APanelGarage, IExecution
 					starID = 3;
 
 					//GET MONEY FOR PLACE
-					MenuModel.Instance.career.Money += MenuModel.Instance.career.getCurrentCup().moneyForPlace[0];
+					MenuModel.Instance.career.Money += MenuModel.Instance.career.getCurrentCup().moneyForPlace[2];
 				}
 				Debug.Log("NOW STARS : " + starID);
 				if(starID != 0){

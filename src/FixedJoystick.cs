@@ -26,7 +26,7 @@ public class FixedJoystick : Joystick
         resetPosition();
     }
 
-    protected virtual IEnumerator inputLoop()
+    protected override IEnumerator inputLoop()
     {
         while (canBeUsed)
         {
@@ -67,7 +67,7 @@ public class FixedJoystick : Joystick
         resetPosition();
     }
 
-    protected virtual void side(bool left)
+    protected override void side(bool left)
     {
         this.left = left;
     }

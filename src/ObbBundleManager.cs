@@ -31,8 +31,6 @@ public class ObbBundleManager : MonoBehaviour, IStartable
 	
 	private void Start()
 	{
-		info.enabled = false;
-		downloadButton.enabled = false;
 		if (oneApk)
 		{
 			// PlayerPrefs HowToPlayPush equal to 1 skips the Benchmark scene. A missing key reads

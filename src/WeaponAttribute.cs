@@ -48,8 +48,8 @@ public class WeaponAttribute : IAttribute, IStartable
         if (w && w.getCurrentAmmoAmount() > 0)
         {
             stop();
-            // The previous weapon object is destroyed, so this attribute owns its weapon.
-            if (currentWeapon)
+            // A previous, other weapon object is destroyed, so this attribute owns its weapon.
+            if (currentWeapon && currentWeapon != w)
                 Destroy(currentWeapon.gameObject);
             currentWeapon = w;
             currentWeapon.transform.position = transform.position;

@@ -66,10 +66,11 @@ public class GoogleIAB
         }
     }
 
-    // Forgets what was bought; for tests.
+    // Forgets what was bought, the pay flag and the event handlers; for tests.
     internal static void reset()
     {
         owned.Clear();
         testPays = false;
+        GoogleIABManager.reset();
     }
 }

@@ -16,6 +16,20 @@ public class GoogleIABManager : MonoBehaviour
     public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
     public static event Action<string> consumePurchaseFailedEvent;
 
+    // Drops every handler (the events are static, so a run's handlers outlive it); for tests.
+    internal static void reset()
+    {
+        billingSupportedEvent = null;
+        billingNotSupportedEvent = null;
+        queryInventorySucceededEvent = null;
+        queryInventoryFailedEvent = null;
+        purchaseCompleteAwaitingVerificationEvent = null;
+        purchaseSucceededEvent = null;
+        purchaseFailedEvent = null;
+        consumePurchaseSucceededEvent = null;
+        consumePurchaseFailedEvent = null;
+    }
+
     internal static void raiseBillingSupported()
     {
         if (billingSupportedEvent != null)

@@ -89,6 +89,9 @@ namespace UnityEngine
         private const byte Bye = 0xFF;
         private static readonly byte[] Magic = { (byte)'U', (byte)'N', (byte)'S', (byte)'1' };
         private const int ConnectTimeoutMs = 1500;
+        // Handshakes begun here whose callback is not queued yet: Poll waits for them, so a callback
+        // comes on the frame after the call that caused it, however fast the host runs frames.
+        private static int inFlight;
 
         /// <summary>One TCP connection with the player at its other end.</summary>
         private sealed class Peer
@@ -220,15 +223,16 @@ namespace UnityEngine
                 TcpClient tcp;
                 try { tcp = await l.AcceptTcpClientAsync().ConfigureAwait(false); }
                 catch (Exception) { return; } // the listener was stopped
+                Interlocked.Increment(ref inFlight);
 
                 Peer peer = null;
                 bool full;
                 IPEndPoint remote;
                 try { remote = (IPEndPoint)tcp.Client.RemoteEndPoint; }
-                catch (Exception) { tcp.Close(); continue; }
+                catch (Exception) { Drop(tcp); continue; }
                 lock (gate)
                 {
-                    if (serverGeneration != generation || listener != l) { tcp.Close(); return; }
+                    if (serverGeneration != generation || listener != l) { Drop(tcp); return; }
                     full = clients.Count >= maxConnections;
                     if (!full)
                     {
@@ -250,16 +254,17 @@ namespace UnityEngine
                 catch (Exception)
                 {
                     if (peer != null) lock (gate) clients.Remove(peer);
-                    tcp.Close();
+                    Drop(tcp);
                     continue;
                 }
-                if (full) { tcp.Close(); continue; }
+                if (full) { Drop(tcp); continue; }
 
                 NetworkPlayer joined = peer.player;
                 pending.Enqueue(() =>
                 {
                     if (ServerCurrent(generation)) Engine.Broadcast("OnPlayerConnected", joined);
                 });
+                Interlocked.Decrement(ref inFlight);
                 Peer watched = peer;
                 _ = Task.Run(() => ReadUntilClosed(watched, graceful =>
                 {
@@ -289,8 +294,15 @@ namespace UnityEngine
             }
             string host = Address();
             int port = Port(remotePort);
+            Interlocked.Increment(ref inFlight);
             Task.Run(() => Dial(host, port, generation));
             return NetworkConnectionError.NoError;
+        }
+
+        private static void Drop(TcpClient tcp)
+        {
+            tcp.Close();
+            Interlocked.Decrement(ref inFlight);
         }
 
         private static bool ClientCurrent(int generation) { lock (gate) return clientGeneration == generation; }
@@ -334,7 +346,7 @@ namespace UnityEngine
                             }
                             else peer = null;
                         }
-                        if (peer == null) { tcp.Close(); return; } // Disconnect was called meanwhile
+                        if (peer == null) { Drop(tcp); return; } // Disconnect was called meanwhile
                     }
                 }
             }
@@ -360,6 +372,7 @@ namespace UnityEngine
                         if (ClientCurrent(generation)) Engine.Broadcast("OnFailedToConnect", error);
                     });
                 }
+                Interlocked.Decrement(ref inFlight);
                 return;
             }
 
@@ -367,6 +380,7 @@ namespace UnityEngine
             {
                 if (ClientCurrent(generation)) Engine.Broadcast("OnConnectedToServer", null);
             });
+            Interlocked.Decrement(ref inFlight);
             Peer watched = peer;
             await ReadUntilClosed(watched, graceful =>
             {
@@ -466,6 +480,8 @@ namespace UnityEngine
         /// <summary>Sends the callbacks collected since the last frame (main thread).</summary>
         internal static void Poll()
         {
+            var waited = System.Diagnostics.Stopwatch.StartNew();
+            while (Volatile.Read(ref inFlight) > 0 && waited.ElapsedMilliseconds < 2 * ConnectTimeoutMs) Thread.Sleep(1);
             Action a;
             while (pending.TryDequeue(out a)) a();
         }

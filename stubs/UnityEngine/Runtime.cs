@@ -80,6 +80,7 @@ namespace UnityEngine
         private static readonly Dictionary<string, int> axisFrames = new Dictionary<string, int>();
         private static Touch[] touchList = new Touch[0];
         private static int touchFrames;
+        private static Vector2 touchTo;
         private static bool[] mouseHeld = new bool[3];
         private static bool[] mouseDown = new bool[3];
         private static bool[] mouseUp = new bool[3];
@@ -122,10 +123,14 @@ namespace UnityEngine
         }
 
         /// <summary>Puts a finger on the screen for the given number of frames (Began, Stationary..., Ended).</summary>
-        internal static void SetTouch(float x, float y, int frames)
+        internal static void SetTouch(float x, float y, int frames) { SetTouch(x, y, frames, new Vector2(x, y)); }
+
+        /// <summary>As above, the finger sliding to `to` on the next frame (Moved) and staying there.</summary>
+        internal static void SetTouch(float x, float y, int frames, Vector2 to)
         {
             touchList = new[] { new Touch(0, new Vector2(x, y), TouchPhase.Began) };
             touchFrames = frames;
+            touchTo = to;
             mousePosition = new Vector3(x, y, 0f);
             mouseHeld[0] = mouseDown[0] = true;
         }
@@ -148,7 +153,9 @@ namespace UnityEngine
                 else
                 {
                     touchFrames--;
-                    touchList = new[] { new Touch(0, t.position, touchFrames <= 0 ? TouchPhase.Ended : TouchPhase.Stationary) };
+                    TouchPhase phase = touchFrames <= 0 ? TouchPhase.Ended : t.position != touchTo ? TouchPhase.Moved : TouchPhase.Stationary;
+                    touchList = new[] { new Touch(0, touchTo, phase) };
+                    mousePosition = touchTo;
                     if (touchFrames <= 0) { mouseHeld[0] = false; mouseUp[0] = true; }
                 }
             }

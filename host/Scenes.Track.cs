@@ -1,0 +1,406 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A track scene (each TrackModel's trackLoadName): a flat ground, a circle of waypoints run
+/// clockwise from the start line (the first waypoint), the race with its spawn points and ship
+/// prefabs, the managers, the main camera, and the HUD, quick menu and results screens that
+/// ResolutionManager instantiates.
+/// </summary>
+public static partial class Scenes
+{
+    public const float TrackRadius = 100f;
+    public const int TrackWaypoints = 16;
+
+    public static void Track(string name)
+    {
+        bool fresh = global::MenuModel.Instance == null;
+        var model = MenuModel();
+        if (fresh)
+        {
+            // Started straight from the host: the race is a time trial (menu mode -1) on this track.
+            model.time.CurrentRaceName = name;
+            model.single.CurrentRaceName = name;
+        }
+
+        var music = new GameObject("MusicManager").AddComponent<MusicManager>();
+        for (int i = 0; i < 20; i++) music.soundPool.Add(Clip("sound" + i, 1f));
+        new GameObject("ShadersManager").AddComponent<ShadersManager>().shaderGroups = new ShadersManager.ShaderGroup[0];
+        var quality = new GameObject("QualityManager").AddComponent<QualityManager>();
+        quality.highQlPrefabs = quality.lowQlPrefabs = new GameObject[0];
+        new GameObject("LodManager").AddComponent<LodManager>();
+        var hits = new GameObject("ParticlesManager").AddComponent<ParticlesManager>();
+        hits.machingunParticle = Effect("GunHit");
+        hits.rocketParticle = Effect("RocketHit");
+        hits.rocketSmallParticle = Effect("RocketSmallHit");
+        new GameObject("CameraManager").AddComponent<CameraManager>().ProcessGroups = new CameraManager.ProcessGroup[0];
+
+        GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
+        cam.AddComponent<Camera>();
+        cam.AddComponent<AudioSource>();
+        Child(cam, "Audio1").AddComponent<AudioSource>();
+        Child(cam, "Audio2").AddComponent<AudioSource>();
+        cam.AddComponent<CameraControl>();
+
+        GameObject ground = new GameObject("Ground") { tag = "Ground", layer = 10 };
+        var box = ground.AddComponent<BoxCollider>();
+        box.size = new Vector3(1000f, 2f, 1000f);
+        box.center = new Vector3(0f, -1f, 0f);
+
+        // Waypoint i sits on the circle; its trigger is a spoke from the centre to 30 beyond the
+        // circle, so every ship that goes round crosses it. Layer 2 keeps raycasts off it.
+        GameObject waypoints = new GameObject("AI_main_waypoints");
+        for (int i = 0; i < TrackWaypoints; i++)
+        {
+            float a = 360f * i / TrackWaypoints;
+            GameObject w = Child(waypoints, "WP" + i);
+            w.layer = 2;
+            w.transform.position = OnCircle(a, 1.5f);
+            w.transform.rotation = Quaternion.Euler(0f, a + 90f, 0f);
+            var spoke = w.AddComponent<BoxCollider>();
+            spoke.isTrigger = true;
+            spoke.size = new Vector3(TrackRadius + 30f, 20f, 4f);
+            spoke.center = new Vector3((TrackRadius - 30f) / 2f, 0f, 0f);
+            w.AddComponent<WaypointTrigger>();
+        }
+
+        new GameObject("Ships");
+        GameObject raceObject = new GameObject("Race");
+        raceObject.AddComponent<AudioSource>();
+        // Spawn points behind the start line, in two rows; child order is the grid order.
+        for (int i = 0; i < 5; i++)
+        {
+            GameObject spawn = Child(raceObject, "Spawn" + i);
+            spawn.transform.position = new Vector3(-6f - 8f * (i / 2), 1.5f, TrackRadius + (i % 2 == 0 ? 4f : -4f));
+            spawn.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+        }
+        Race race = raceObject.AddComponent<Race>();
+        var pairs = new List<Race.ShipPair>();
+        foreach (string ship in Ships) pairs.Add(new Race.ShipPair { shipName = ship, shipPrefab = ShipPrefab(ship) });
+        race.shipPrefabs = pairs.ToArray();
+        race.weaponsPrefabs = new[] { WeaponPrefab("Rockets", true), WeaponPrefab("Gun", false) };
+
+        var resolution = new GameObject("ResolutionManager").AddComponent<ResolutionManager>();
+        GameObject quick = QuickMenuPrefab();
+        resolution.quickMenuLowPrefab = resolution.quickMenuHighPrefab = quick.GetComponent<QuickMenu>();
+        resolution.groups = new[] { new ResolutionManager.ResolutionGroup {
+            resolution = new Vector2(Screen.width, Screen.height), hudName = MainViewPrefab(),
+            hudTest = Engine.CreatePrefab("TestHUD").AddComponent<TestHUD>(), cameraAnimationName = CameraAnimationPrefab() } };
+        GameObject career = CareerStatsPrefab(), single = SingleStatsPrefab(), time = TimeStatsPrefab();
+        resolution.statsMenuses = new[] { career, career, single, single, time, time };
+    }
+
+    /// <summary>A point of the circle at the given angle (degrees clockwise from +z).</summary>
+    public static Vector3 OnCircle(float degrees, float y)
+    {
+        float r = degrees * Mathf.Deg2Rad;
+        return new Vector3(TrackRadius * Mathf.Sin(r), y, TrackRadius * Mathf.Cos(r));
+    }
+
+    private static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    private static T Child<T>(GameObject parent, string name) where T : Component
+    {
+        return Child(parent, name).AddComponent<T>();
+    }
+
+    /// <summary>A ship: the Ship, its attributes and the children they look up.</summary>
+    private static GameObject ShipPrefab(string name)
+    {
+        GameObject root = Engine.CreatePrefab(name);
+        root.layer = 4;
+        var body = root.AddComponent<Rigidbody>();
+        body.isKinematic = true;
+        root.AddComponent<BoxCollider>().size = new Vector3(2f, 1f, 4f);
+
+        GameObject viewer = Child(root, "Viewer");
+        GameObject anim = Child(Child(viewer, "modificator"), "animation");
+        Child(anim, "Model").AddComponent<Renderer>();
+        GameObject engine = Child(anim, "Engine");
+        Child<ParticleSystem>(engine, "Nitro");
+        GameObject trails = Child(engine, "SpeedUp");
+        Child<TrailRenderer>(trails, "Trail0");
+        Child<TrailRenderer>(trails, "Trail1");
+        GameObject normal = Child(engine, "Normal");
+        normal.AddComponent<ParticleEmitter>();
+        normal.AddComponent<ParticleRenderer>();
+        Child<ParticleSystem>(engine, "Ring");
+        var particles = engine.AddComponent<EngineParticles>();
+        particles.nitroContainer = "Nitro";
+        particles.speedUpContainer = "SpeedUp";
+        particles.normalContainer = "Normal";
+        particles.addonRingContainer = "Ring";
+        for (int i = 0; i < 3; i++)
+            particles.ParticleSetup.Add(new ParticleData { MinSize = i, MaxSize = i + 1, LengthScale = i });
+        GameObject cannon = Child(viewer, "Cannon");
+        cannon.transform.localPosition = new Vector3(0f, 0f, 3f);
+        GameObject shot = Child(cannon, "Shot");
+        shot.AddComponent<Renderer>();
+
+        GameObject mark = Child(viewer, "MarkTarget");
+        var markTarget = mark.AddComponent<MarkTarget>();
+        markTarget.target = Child(mark, "Locked");
+        markTarget.mark = Child<Renderer>(mark, "Mark");
+        markTarget.healthBar = Child<Renderer>(mark, "HealthBar");
+        var alpha = Child<AlphaTarget>(viewer, "AlphaTarget");
+        alpha.target = Child(alpha.gameObject, "Flash");
+        alpha.target.AddComponent<Renderer>().material = new Material((Shader)null);
+
+        Ship ship = root.AddComponent<Ship>();
+        ship.shipViewer = viewer.transform;
+        ship.cannon = cannon.transform;
+        ship.particles = particles;
+        ship.shot = shot.AddComponent<ShotEffect>();
+        ship.rotation = 90f;
+        ship.destroyDistance = 150f;
+
+        root.AddComponent<LapAttribute>();
+        var energy = root.AddComponent<EnergyAttribute>();
+        energy.healthBar = markTarget.healthBar.gameObject.AddComponent<AtlasHealthBar>();
+        energy.healthBar.tiling = new Vector2(1f, 0.25f);
+        GameObject flash = Child(viewer, "HitFlash");
+        flash.AddComponent<Renderer>();
+        energy.flash = flash.AddComponent<HitFlash>();
+        var weapons = root.AddComponent<WeaponAttribute>();
+        weapons.cannon = cannon.transform;
+        GameObject gun = Child(root, "Weapon");
+        gun.AddComponent<AudioSource>();
+        weapons.currentWeapon = gun.AddComponent<Weapon>();
+        weapons.currentWeapon.currentAmmoAmount = 5;
+        root.AddComponent<NitroAttribute>();
+        root.AddComponent<AutopilotAttribute>();
+        root.AddComponent<BonusPointsAttribute>();
+        root.AddComponent<AiMovementAttribute>().precisionAi = 10f;
+        return root;
+    }
+
+    /// <summary>A blank hit effect with the sound the particle pool plays.</summary>
+    private static GameObject Effect(string name)
+    {
+        GameObject go = Engine.CreatePrefab(name);
+        go.AddComponent<AudioSource>();
+        return go;
+    }
+
+    /// <summary>Race.weaponsPrefabs: [0] the rocket launcher, [1] the machine gun.</summary>
+    private static GameObject WeaponPrefab(string name, bool rockets)
+    {
+        GameObject go = Engine.CreatePrefab(name);
+        go.AddComponent<AudioSource>();
+        Weapon w = rockets ? go.AddComponent<ProjectileWeapon>() : go.AddComponent<Weapon>();
+        w.currentAmmoAmount = w.maxAmmoAmount = rockets ? 3 : 20;
+        w.reloadTime = rockets ? 1f : 0.2f;
+        return go;
+    }
+
+    /// <summary>The HUD: MainView and the children it looks up by name.</summary>
+    private static MainView MainViewPrefab()
+    {
+        GameObject hud = Engine.CreatePrefab("HUD");
+        foreach (string suffix in new[] { "", "_C" })
+        {
+            ScreenButton(Animated(hud, "1SLOT_ANIMATION" + suffix), "AUTOPILOT_BUTTON", 0f, false);
+            ScreenButton(Animated(hud, "2SLOT_ANIMATION" + suffix), "NITRO_BUTTON", 0f, false);
+            GameObject slot3 = Animated(hud, "3SLOT_ANIMATION" + suffix);
+            ScreenButton(slot3, "GUN_BUTTON", 0f, false);
+            ScreenButton(slot3, "ROCKETS_BUTTON", 0f, false);
+            Child<GUIText>(slot3, "AMMO_TEXT");
+            ScreenButton(Child(hud, "BREAK" + suffix), "BREAK_BUTTON", 0f, false);
+        }
+        // Steering buttons: the bottom corners, or the middle of the screen for "buttonssides".
+        GameObject steering = Child(hud, "STEERING_ARROWS");
+        ScreenButton(steering, "LEFT", 0f, true);
+        ScreenButton(steering, "RIGHT", Screen.width - 200f, true);
+        GameObject center = Child(hud, "CENTER_ARROWS");
+        ScreenButton(center, "LEFT", Screen.width / 2f - 200f, true);
+        ScreenButton(center, "RIGHT", Screen.width / 2f, true);
+        Child<GUITexture>(Child(hud, "START_RACE"), "4");
+        GameObject time = Animated(hud, "TIME_ANIMATION");
+        foreach (string t in new[] { "LAP_TIME_TEXT", "RACE_TIME_TEXT", "TIME_TEXT", "PLACE_TEXT", "LAP_TIME", "RACE_TIME" })
+            Child<GUIText>(time, t);
+        Child<GUITexture>(time, "PLACE_ICON");
+        Child<GUITexture>(time, "TIME_ICON");
+        Child<GUIText>(Animated(hud, "LAP_ANIMATION"), "LAP_TEXT");
+        Child<GUIText>(Animated(hud, "POINTS_ANIMATION"), "POINTS_TEXT");
+        Animated(hud, "TAKE_ANIMATION");
+        GameObject options = Child(hud, "OPTIONS");
+        options.AddComponent<Button>();
+        GameObject finalLap = Child(hud, "FINAL_LAP");
+        // The lap counter moves to the side away from the controls.
+        var side = Child<GUITexture>(Child(hud, "LAP_SIDE"), "LAP_ICON").gameObject.AddComponent<LeftRightHUDTexture>();
+        side.leftSide = new Rect(10f, -60f, 50f, 50f);
+        side.rightSide = new Rect(-60f, -60f, 50f, 50f);
+        side.rightTransform = new Vector3(1f, 1f, 0f);
+        side.leftTransform = new Vector3(0f, 1f, 0f);
+        var sideText = hud.transform.Find("LAP_ANIMATION/LAP_TEXT").gameObject.AddComponent<LeftRightHUDText>();
+        sideText.leftTransform = side.leftTransform;
+        sideText.rightTransform = side.rightTransform;
+
+        MainView view = hud.AddComponent<MainView>();
+        view.optionsButton = options.AddComponent<GUITexture>();
+        view.finalLap = finalLap.AddComponent<GUITexture>();
+        view.flashBars = new[] { new Texture2D(1, 1), new Texture2D(1, 1) };
+        view.speedBar = view.energyBar = new Texture2D(1, 1);
+        return view;
+    }
+
+    private static GameObject Animated(GameObject parent, string name)
+    {
+        GameObject go = Child(parent, name);
+        go.AddComponent<GUITexture>();
+        go.AddComponent<Animation2D>().sprites = new[] { new Animation2D.AnimationSprite { sprite = new Texture2D(1, 1), time = 0.1f } };
+        return go;
+    }
+
+    /// <summary>A screen button 200x200 at the bottom of the screen, x pixels from the left.</summary>
+    private static void ScreenButton(GameObject parent, string name, float x, bool canDrag)
+    {
+        GameObject go = Child(parent, name);
+        go.AddComponent<GUITexture>().pixelInset = new Rect(x, 0f, 200f, 200f);
+        go.AddComponent<Button>().canDrag = canDrag;
+    }
+
+    /// <summary>The start cutscene only waits a second and starts the race through its clip's
+    /// startRaceEvent; the end one plays nothing.</summary>
+    private static CameraAnimation CameraAnimationPrefab()
+    {
+        GameObject go = Engine.CreatePrefab("CameraAnimation");
+        var clip = new AnimationClip { name = "start", length = 1f };
+        clip.AddEvent(new AnimationEvent { time = 1f, functionName = "startRaceEvent" });
+        CameraAnimation anim = go.AddComponent<CameraAnimation>();
+        anim.startAnimation = Director(go, "StartCamera");
+        anim.startAnimation.animations.Add(new DirectorTool.Clip { animation = clip, fullAnim = true, skipable = false, uniqueName = "start" });
+        anim.endAnimation = Director(go, "EndCamera");
+        return anim;
+    }
+
+    private static DirectorTool Director(GameObject parent, string name)
+    {
+        GameObject go = Child(parent, name);
+        go.AddComponent<Camera>();
+        go.AddComponent<CameraControl>();
+        go.AddComponent<Animation>();
+        return go.AddComponent<DirectorTool>();
+    }
+
+    private static MyButtonNGUI NButton(GameObject parent, string name)
+    {
+        GameObject go = Child(parent, name);
+        go.AddComponent<UISprite>();
+        return go.AddComponent<MyButtonNGUI>();
+    }
+
+    private static UILabel Label(GameObject parent, string name) { return Child<UILabel>(parent, name); }
+
+    /// <summary>The pause menu with its settings panel and the leave-race popup.</summary>
+    private static GameObject QuickMenuPrefab()
+    {
+        GameObject go = Engine.CreatePrefab("QuickMenu");
+        QuickMenu menu = go.AddComponent<QuickMenu>();
+        GameObject panel = menu.settingsPanel = Child(go, "Settings");
+        var controls = new List<MyButtonNGUI>();
+        foreach (string c in Controls) controls.Add(NButton(panel, c));
+        menu.controlls = controls.ToArray();
+        menu.controlsSensitivity = Child<UISlider>(panel, "Sensitivity");
+        menu.sound = Child<UISlider>(panel, "SoundVolume");
+        menu.music = Child<UISlider>(panel, "MusicVolume");
+        menu.soundButton = NButton(panel, "Sound");
+        menu.musicButton = NButton(panel, "Music");
+        menu.equalizer = NButton(panel, "Equalizer");
+        menu.vibraButton = NButton(panel, "Vibra");
+        menu.menuBackButton = NButton(panel, "BackToMenu");
+        menu.resumeButton = NButton(go, "Resume");
+        GameObject popup = Child(go, "Popup");
+        menu.popup = popup.AddComponent<PopupDialogQuickMenu>();
+        menu.popup.yes = NButton(popup, "Yes");
+        menu.popup.no = NButton(popup, "No");
+        menu.popup.text = Label(popup, "Text");
+        return go;
+    }
+
+    private static T Row<T>(GameObject parent, string name) where T : LapView
+    {
+        T row = Child<T>(parent, name);
+        row.shipName = Label(row.gameObject, "Name");
+        row.time = Label(row.gameObject, "Time");
+        row.icon = Child<UISprite>(row.gameObject, "Icon");
+        return row;
+    }
+
+    private static LapPlayerView PlayerRow(GameObject parent)
+    {
+        LapPlayerView row = Row<LapPlayerView>(parent, "Player");
+        row.points = Label(row.gameObject, "Points");
+        row.totalPoints = Label(row.gameObject, "TotalPoints");
+        row.stars = new[] { Child<UISprite>(row.gameObject, "Star1"), Child<UISprite>(row.gameObject, "Star2"), Child<UISprite>(row.gameObject, "Star3") };
+        return row;
+    }
+
+    private static LapView[] EnemyRows(GameObject parent)
+    {
+        var rows = new LapView[4];
+        for (int i = 0; i < rows.Length; i++) rows[i] = Row<LapView>(parent, "Rival" + (i + 1));
+        return rows;
+    }
+
+    private static readonly float[] RowPositions = { 100f, 60f, 20f, -20f, -60f };
+
+    private static GameObject SingleStatsPrefab()
+    {
+        GameObject go = Engine.CreatePrefab("SingleRaceStats");
+        go.active = false;
+        SingleRaceStats stats = go.AddComponent<SingleRaceStats>();
+        stats.positions = RowPositions;
+        stats.enemyViews = EnemyRows(go);
+        stats.playerView = PlayerRow(go);
+        stats.continueButton = NButton(go, "Continue");
+        return go;
+    }
+
+    private static GameObject TimeStatsPrefab()
+    {
+        GameObject go = Engine.CreatePrefab("TimeStats");
+        go.active = false;
+        TimeStats stats = go.AddComponent<TimeStats>();
+        foreach (string f in new[] { "totalTimeValue", "bestTimeLabel", "bestTimeValue", "bestLapTimeLabel", "bestLapTimeValue", "racePoints", "totalPoints" })
+            typeof(TimeStats).GetField(f).SetValue(stats, Label(go, f));
+        stats.laps = new TimeLapView[5];
+        for (int i = 0; i < stats.laps.Length; i++)
+        {
+            stats.laps[i] = Child<TimeLapView>(go, "Lap" + (i + 1));
+            stats.laps[i].lapLabel = Label(stats.laps[i].gameObject, "Label");
+            stats.laps[i].bestLapValue = Label(stats.laps[i].gameObject, "Value");
+        }
+        stats.continueButton = NButton(go, "Continue");
+        return go;
+    }
+
+    private static GameObject CareerStatsPrefab()
+    {
+        GameObject go = Engine.CreatePrefab("CareerStats");
+        go.active = false;
+        CareerStats stats = go.AddComponent<CareerStats>();
+        stats.raceStats = Child(go, "RaceStats");
+        stats.positions = RowPositions;
+        stats.enemyViews = EnemyRows(stats.raceStats);
+        stats.playerView = PlayerRow(stats.raceStats);
+        stats.continueButton = NButton(go, "Continue");
+        stats.cupStats = Child(go, "CupStats");
+        stats.table = new List<CareerStats.TableView>();
+        for (int i = 0; i < 5; i++)
+        {
+            GameObject row = Child(stats.cupStats, "Row" + (i + 1));
+            stats.table.Add(new CareerStats.TableView { profileName = Label(row, "Name"), points = Label(row, "Points"), up = Child(row, "Up"), down = Child(row, "Down"), same = Child(row, "Same") });
+        }
+        stats.raceBar = Child(go, "RaceBar");
+        stats.cupBar = Child(go, "CupBar");
+        stats.finalBar = Child(go, "FinalBar");
+        return go;
+    }
+}
