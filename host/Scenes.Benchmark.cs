@@ -50,3 +50,83 @@ public static partial class Scenes
         bench.shipPrefab = ShipPrefab(Ships[1]);
     }
 }
+
+/// <summary>The quality, equalizer and 3D parts of a track scene (called by Track after the race
+/// objects, so the equalizers start after Race has its player; TextureManager is made there
+/// before QualityManager, which hands it the level in Awake).</summary>
+public static partial class Scenes
+{
+    public static readonly string[] TextureLevels = { "lq_", "mq_", "hq_" };
+
+    /// <summary>The textures TextureManager loads: textures/lq_ground_MainTex and the like.</summary>
+    private static void RegisterQualityTextures()
+    {
+        foreach (string q in TextureLevels)
+            Engine.RegisterResource("textures/" + q + "ground_MainTex", new Texture2D(1, 1) { name = q + "ground_MainTex" });
+    }
+
+    private static void RaceQuality(QualityManager quality, GameObject cam)
+    {
+        // Auto: the level is the stored QualityLevel (0 low, 1 medium, 2 high).
+        quality.details = QualityManager.Details.Auto;
+        quality.lowQlPrefabs = new[] { Engine.CreatePrefab("LowQlSet") };
+        quality.highQlPrefabs = new[] { Engine.CreatePrefab("HighQlSet") };
+        quality.cameraBloom = cam.AddComponent<MobileBloom>();
+        cam.AddComponent<Occlussion>();
+        cam.GetComponent<CameraControl>().cameraPrefab = Engine.CreatePrefab("EyeCamera").AddComponent<Camera>();
+        new GameObject("ShaderSwitcher").AddComponent<ShaderSwitcher>();
+        new GameObject("ObjectManager").AddComponent<ObjectManager>();
+        new GameObject("HIGH_QL");
+        for (int i = 0; i < 3; i++) new GameObject("Quality" + i).AddComponent<QualityHelper>().qualityIndex = i;
+
+        var ground = new Material(Shader.Find("Mobile/Diffuse"));
+        ground.SetTexture("_MainTex", new Texture2D(1, 1) { name = "hq_ground_MainTex" });
+        new GameObject("Scenery").AddComponent<Renderer>().sharedMaterials = new[] { ground, new Material(Shader.Find("ReflectiveEmmisive")) };
+
+        GameObject scratch = Engine.CreatePrefab("Scratch");
+        scratch.AddComponent<ParticleEmitter>();
+        scratch.AddComponent<EmitterSwitcher>();
+        GameObject.Find("ParticlesManager").GetComponent<ParticlesManager>().scratchParticle = scratch;
+
+        Equalizer<RmsEqualizer>("NeonSpeed");
+        Equalizer<TunesEqualizer>("NeonTunes");
+        new GameObject("Pulse").AddComponent<Renderer>().material = new Material(Shader.Find("Emmisive"));
+        GameObject.Find("Pulse").AddComponent<EmmisiveRange>();
+    }
+
+    private static void Equalizer<T>(string name) where T : IEqualizer
+    {
+        GameObject go = new GameObject(name);
+        go.AddComponent<Renderer>().material = new Material(Shader.Find("Emmisive"));
+        T eq = go.AddComponent<T>();
+        eq.shaders = new[] { "Emmisive" };
+        eq.colors = new[] { new IEqualizer.ColorLerp { baseColor = new Color32(0, 0, 255, 255), changeColor = new Color32(255, 0, 0, 255), deltaTime = 1f } };
+    }
+
+    /// <summary>The screen-size sets: an 800x480 screen gets the SD HUD, cutscenes and quick menu
+    /// (ResolutionManager's groups; Resolutions holds HudResolution and QuickMenuResolution with
+    /// the same choice); any other screen the set built for its own size.</summary>
+    private static void ResolutionSets(ResolutionManager resolution)
+    {
+        MainView hudSD = MainViewPrefab(), hud = MainViewPrefab();
+        hudSD.name = "HUD_SD";
+        CameraAnimation cutsSD = CameraAnimationPrefab();
+        cutsSD.name = "CameraAnimationSD";
+        resolution.quickMenuLowPrefab = QuickMenuPrefab().GetComponent<QuickMenu>();
+        resolution.quickMenuLowPrefab.name = "QuickMenuSD";
+        resolution.quickMenuHighPrefab = QuickMenuPrefab().GetComponent<QuickMenu>();
+        var sd = new Vector2(800f, 480f);
+        var own = new Vector2(Screen.width, Screen.height);
+        resolution.groups = new[] {
+            new ResolutionManager.ResolutionGroup { resolution = sd, hudName = hudSD, cameraAnimationName = cutsSD },
+            new ResolutionManager.ResolutionGroup { resolution = own, hudName = hud, cameraAnimationName = CameraAnimationPrefab() } };
+
+        GameObject sizes = new GameObject("Resolutions");
+        sizes.AddComponent<HudResolution>().huds = new[] {
+            new HudResolution.ResolutionMainView { resolution = sd, hudName = "HUD_SD", hudPrefab = hudSD.gameObject },
+            new HudResolution.ResolutionMainView { resolution = own, hudName = "HUD", hudPrefab = hud.gameObject } };
+        sizes.AddComponent<QuickMenuResolution>().menuses = new[] {
+            new QuickMenuResolution.ResolutionQuickMenu { resolution = sd, menuName = "QuickMenuSD", menuPrefab = resolution.quickMenuLowPrefab.gameObject },
+            new QuickMenuResolution.ResolutionQuickMenu { resolution = own, menuName = "QuickMenu", menuPrefab = resolution.quickMenuHighPrefab.gameObject } };
+    }
+}

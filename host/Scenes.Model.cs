@@ -29,8 +29,6 @@ public static partial class Scenes
         m.playlist = new PlaylistModel();
         foreach (string song in new[] { "SONG ONE", "SONG TWO", "SONG THREE" })
             m.playlist.queue.Add(new PlaylistModel.PlaylistItem { resource = Clip(song, 120f), trackTitle = song, isEnabled = true });
-        // A song of the tune01 music pack: locked until the pack is bought in the shop.
-        m.playlist.queue.Add(new PlaylistModel.PlaylistItem { resource = Clip("BEATS DROP", 120f), trackTitle = "BEATS DROP" });
 
         m.ships = new ShipsModel();
         for (int i = 0; i < Ships.Length; i++)
@@ -41,7 +39,7 @@ public static partial class Scenes
             m.ships.ships.Add(ship);
         }
 
-        m.profiles = new ProfilesModel { player = new PlayerProfileModel { profileName = "PLAYER", shipName = Ships[0] }, profiles = new List<ProfileModel>() };
+        m.profiles = new ProfilesModel { player = new PlayerProfileModel { profileName = "Player", shipName = Ships[0] }, profiles = new List<ProfileModel>() };
         for (int i = 1; i < Ships.Length; i++)
             m.profiles.profiles.Add(new ProfileModel { profileName = "RIVAL" + i, shipName = Ships[i] });
 

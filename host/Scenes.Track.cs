@@ -27,6 +27,7 @@ public static partial class Scenes
         var music = new GameObject("MusicManager").AddComponent<MusicManager>();
         for (int i = 0; i < 20; i++) music.soundPool.Add(Clip("sound" + i, 1f));
         new GameObject("ShadersManager").AddComponent<ShadersManager>().shaderGroups = new ShadersManager.ShaderGroup[0];
+        new GameObject("TextureManager").AddComponent<TextureManager>();
         var quality = new GameObject("QualityManager").AddComponent<QualityManager>();
         quality.highQlPrefabs = quality.lowQlPrefabs = new GameObject[0];
         new GameObject("LodManager").AddComponent<LodManager>();
@@ -80,13 +81,12 @@ public static partial class Scenes
         foreach (string ship in Ships) pairs.Add(new Race.ShipPair { shipName = ship, shipPrefab = ShipPrefab(ship) });
         race.shipPrefabs = pairs.ToArray();
         race.weaponsPrefabs = new[] { WeaponPrefab("Rockets", true), WeaponPrefab("Gun", false) };
+        RaceQuality(quality, cam);
 
         var resolution = new GameObject("ResolutionManager").AddComponent<ResolutionManager>();
-        GameObject quick = QuickMenuPrefab();
-        resolution.quickMenuLowPrefab = resolution.quickMenuHighPrefab = quick.GetComponent<QuickMenu>();
-        resolution.groups = new[] { new ResolutionManager.ResolutionGroup {
-            resolution = new Vector2(Screen.width, Screen.height), hudName = MainViewPrefab(),
-            hudTest = Engine.CreatePrefab("TestHUD").AddComponent<TestHUD>(), cameraAnimationName = CameraAnimationPrefab() } };
+        // The developer console (OnGUI): its "Console" button pauses and opens the tuning menus.
+        new GameObject("Console").AddComponent<global::Console>();
+        ResolutionSets(resolution);
         GameObject career = CareerStatsPrefab(), single = SingleStatsPrefab(), time = TimeStatsPrefab();
         resolution.statsMenuses = new[] { career, career, single, single, time, time };
     }
@@ -150,7 +150,7 @@ public static partial class Scenes
         markTarget.healthBar = Child<Renderer>(mark, "HealthBar");
         var alpha = Child<AlphaTarget>(viewer, "AlphaTarget");
         alpha.target = Child(alpha.gameObject, "Flash");
-        alpha.target.AddComponent<Renderer>().material = new Material((Shader)null);
+        alpha.target.AddComponent<Renderer>().material = new Material(Shader.Find("Decal"));
 
         Ship ship = root.AddComponent<Ship>();
         ship.shipViewer = viewer.transform;
@@ -206,12 +206,12 @@ public static partial class Scenes
         foreach (string suffix in new[] { "", "_C" })
         {
             ScreenButton(Animated(hud, "1SLOT_ANIMATION" + suffix), "AUTOPILOT_BUTTON", 0f, false);
-            ScreenButton(Animated(hud, "2SLOT_ANIMATION" + suffix), "NITRO_BUTTON", 0f, false);
+            ScreenButton(Animated(hud, "2SLOT_ANIMATION" + suffix), "NITRO_BUTTON", 200f, false);
             GameObject slot3 = Animated(hud, "3SLOT_ANIMATION" + suffix);
-            ScreenButton(slot3, "GUN_BUTTON", 0f, false);
-            ScreenButton(slot3, "ROCKETS_BUTTON", 0f, false);
+            ScreenButton(slot3, "GUN_BUTTON", 400f, false);
+            ScreenButton(slot3, "ROCKETS_BUTTON", 400f, false);
             Child<GUIText>(slot3, "AMMO_TEXT");
-            ScreenButton(Child(hud, "BREAK" + suffix), "BREAK_BUTTON", 0f, false);
+            ScreenButton(Child(hud, "BREAK" + suffix), "BREAK_BUTTON", 600f, false);
         }
         // Steering buttons: the bottom corners, or the middle of the screen for "buttonssides".
         GameObject steering = Child(hud, "STEERING_ARROWS");
@@ -243,7 +243,9 @@ public static partial class Scenes
         sideText.rightTransform = side.rightTransform;
 
         MainView view = hud.AddComponent<MainView>();
+        // The pause button: 100x100 in the top right corner.
         view.optionsButton = options.AddComponent<GUITexture>();
+        options.guiTexture.pixelInset = new Rect(Screen.width - 100f, Screen.height - 100f, 100f, 100f);
         view.finalLap = finalLap.AddComponent<GUITexture>();
         view.flashBars = new[] { new Texture2D(1, 1), new Texture2D(1, 1) };
         view.speedBar = view.energyBar = new Texture2D(1, 1);
@@ -266,27 +268,37 @@ public static partial class Scenes
         go.AddComponent<Button>().canDrag = canDrag;
     }
 
-    /// <summary>The start cutscene only waits a second and starts the race through its clip's
-    /// startRaceEvent; the end one plays nothing.</summary>
+    /// <summary>The cutscenes: the start one flies by (its caption shown by showLabelEvent) and
+    /// starts the race through its last clip's startRaceEvent; the end one follows the player with
+    /// a caption. Clips are blank: they last their length and send their events.</summary>
     private static CameraAnimation CameraAnimationPrefab()
     {
         GameObject go = Engine.CreatePrefab("CameraAnimation");
-        var clip = new AnimationClip { name = "start", length = 1f };
-        clip.AddEvent(new AnimationEvent { time = 1f, functionName = "startRaceEvent" });
         CameraAnimation anim = go.AddComponent<CameraAnimation>();
-        anim.startAnimation = Director(go, "StartCamera");
-        anim.startAnimation.animations.Add(new DirectorTool.Clip { animation = clip, fullAnim = true, skipable = false, uniqueName = "start" });
-        anim.endAnimation = Director(go, "EndCamera");
+        anim.startAnimation = Director(go, "StartCamera", "flyby", 2f, new AnimationEvent { time = 0.5f, functionName = "showLabelEvent" });
+        anim.startAnimation.animations.Add(new DirectorTool.Clip { animation = Cut("start", 1f, new AnimationEvent { time = 1f, functionName = "startRaceEvent" }), fullAnim = true, skipable = false, uniqueName = "start" });
+        anim.endAnimation = Director(go, "EndCamera", "finish", 5f, new AnimationEvent { functionName = "parentToPlayer" }, new AnimationEvent { time = 0.5f, functionName = "showLabelEvent" });
         return anim;
     }
 
-    private static DirectorTool Director(GameObject parent, string name)
+    private static AnimationClip Cut(string name, float length, params AnimationEvent[] events)
+    {
+        var clip = new AnimationClip { name = name, length = length };
+        foreach (AnimationEvent e in events) clip.AddEvent(e);
+        return clip;
+    }
+
+    /// <summary>A cutscene camera with its first clip and one caption (a GUITexture shown for a second).</summary>
+    private static DirectorTool Director(GameObject parent, string name, string clip, float length, params AnimationEvent[] events)
     {
         GameObject go = Child(parent, name);
         go.AddComponent<Camera>();
-        go.AddComponent<CameraControl>();
+        go.AddComponent<CameraControl>().cameraPrefab = Engine.CreatePrefab("EyeCamera").AddComponent<Camera>();
         go.AddComponent<Animation>();
-        return go.AddComponent<DirectorTool>();
+        DirectorTool director = go.AddComponent<DirectorTool>();
+        director.animations.Add(new DirectorTool.Clip { animation = Cut(clip, length, events), fullAnim = true, uniqueName = clip });
+        director.labels.Add(new DirectorTool.Label { label = Child<GUITexture>(go, "Caption"), time = 1f });
+        return director;
     }
 
     private static MyButtonNGUI NButton(GameObject parent, string name)

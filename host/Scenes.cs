@@ -75,6 +75,7 @@ public static partial class Scenes
     /// <summary>The prefabs the game loads through Resources.Load.</summary>
     public static void RegisterResources()
     {
+        RegisterQualityTextures();
         GameObject joystick = Engine.CreatePrefab("Joystick");
         joystick.AddComponent<GUITexture>().pixelInset = new Rect(60f, 60f, 200f, 200f);
         joystick.AddComponent<FixedJoystick>().joystickFixedPosition = new Vector2(160f, 160f);

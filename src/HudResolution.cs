@@ -21,7 +21,7 @@ public class HudResolution: MonoBehaviour {
 		foreach(ResolutionMainView hud in huds){
 			if(Screen.currentResolution.width == hud.resolution.x){
 				if(Screen.currentResolution.height == hud.resolution.y){
-					currentHUD = (MainView)Instantiate(hud.hudPrefab);
+					currentHUD = ((GameObject)Instantiate(hud.hudPrefab)).GetComponent<MainView>();
 					if(currentHUD){
 						currentHUD.hide();
 						currentHUD.transform.parent = transform;

@@ -337,10 +337,8 @@ public class QuickMenu : MonoBehaviour, IMenu, IQuickMenu
 				place = attr.getPlace();
 			}
 		}
-		// The last Queue entry is taken to be the player's profile; it receives the points for the
-		// place found in the loop.
-		ProfileModel playerProfile = MenuModel.Instance.profiles.getProfileByProfileName(Race.Instance.Queue[Race.Instance.Queue.Length - 1].ShipRef.name);
-		playerProfile.CareerPoints += getPoints(place);
+		// The player's profile receives the points for the place found in the loop.
+		MenuModel.Instance.profiles.player.CareerPoints += getPoints(place);
 		model.RaceIndex = model.RaceIndex + 1;
 	}
 	

@@ -21,8 +21,9 @@ public class MenuPanelTests
     [Fact]
     public void SingleRaceStoresLapsAndDifficultyAndStartsTheFirstUnlockedTrack()
     {
+        Garage();
         PlayerPrefs.SetInt("track01STARS", 1);
-        Garage("click Garage/MainMenu/Single", "click Garage/SingleRace/Tracks/track02", "click Garage/SingleRace/Laps",
+        Game.Then("click Garage/MainMenu/Single", "click Garage/SingleRace/Tracks/track02", "click Garage/SingleRace/Laps",
             "click Garage/SingleRace/Difficulty0");
         Assert.True(Active("Garage/SingleRace/Tracks/track01/Star3"));
         Assert.False(Active("Garage/SingleRace/Tracks/track02/Selected"));
@@ -37,7 +38,7 @@ public class MenuPanelTests
     [Fact]
     public void TimeTrialShowsTheRecordsAndStartsTheTrack()
     {
-        Game.Run("Preloader", "frames 3", "click Garage/Popup/No");
+        Garage();
         PlayerPrefs.SetFloat("track01TIME", 65.5f);
         Game.Then("click Garage/MainMenu/Time");
         Assert.Equal("01:05:50", Text("Garage/TimeTrial/BestTime"));
@@ -53,22 +54,24 @@ public class MenuPanelTests
     {
         Garage("click Garage/MainMenu/Single", "click Garage/GarageButton", "click Garage/ShipGarage/Right");
         MenuModel.Instance.career.Money = 22000;
-        Game.Then("click Garage/ShipGarage/Buy", "frames 2");
+        Game.Then("click Garage/ShipGarage/Buy", "frames 4");
         Assert.Equal("ARE YOU SURE YOU WANT TO BUY THIS SHIP?", Text("Garage/Popup/Text"));
-        Game.Then("click Garage/Popup/Yes", "frames 2");
+        Game.Then("click Garage/Popup/Yes", "frames 4");
         Assert.Equal("NEW SHIP ACQUIRED", Text("Garage/Notice/Text"));
-        Game.Then("click Garage/Notice/Yes", "click Garage/ShipGarage/Upgrades/Nitro", "frames 2", "click Garage/Popup/Yes");
+        Game.Then("click Garage/Notice/Yes", "click Garage/ShipGarage/Upgrades/Nitro", "frames 4", "click Garage/Popup/Yes");
         Assert.Equal("VIPER", MenuModel.Instance.profiles.player.ShipName);
         Assert.Equal(1, PlayerPrefs.GetInt("VIPERNitroBOUGHT"));
         Assert.True(Active("Garage/ShipGarage/Upgrades/Nitro/Owned"));
         Assert.Equal(0, MenuModel.Instance.career.Money);
+        Game.Then("click Garage/ShipGarage/Back", "click Garage/Start", "seconds 4");
+        Assert.True(Race.Instance.Player.NitroAttr.isEnabled());
     }
 
     [Fact]
     public void ShipGarageWithoutMoneyLeadsToTheShop()
     {
         Garage("click Garage/MainMenu/Single", "click Garage/GarageButton", "click Garage/ShipGarage/Right",
-            "click Garage/ShipGarage/Buy", "frames 2", "click Garage/Popup/Yes", "frames 2");
+            "click Garage/ShipGarage/Buy", "frames 4", "click Garage/Popup/Yes", "frames 4");
         Assert.Equal("YOU DON'T HAVE ENOUGH FUNDS. DO YOU WANT TO BUY MORE?", Text("Garage/Popup/Text"));
         Game.Then("click Garage/Popup/Yes", "frames 2");
         Assert.True(Active("Garage/Shop"));
@@ -103,7 +106,7 @@ public class MenuPanelTests
         Assert.True(p.isMode3d());
         Assert.Equal(1, p.ControlsIndex);
         Assert.Equal(1, p.QualityLevel);
-        Assert.Equal(0.8f, GameHost.Find("Garage/Options/Sensitivity").GetComponent<UISlider>().sliderValue);
+        Assert.Equal(0.8f, p.controls[0].Sensitivity);
         Assert.True(Active("Garage/Options/Controls_accelerometr"));
         Assert.Equal("_gs_OFF", GameHost.Find("Garage/Options/MusicOn").GetComponent<UISprite>().spriteName);
     }

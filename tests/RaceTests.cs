@@ -1,0 +1,165 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Races on the track scene: laps and places, driving, the HUD and the results.</summary>
+[Collection("game")]
+public class RaceTests
+{
+    private const string Hud = "HUD(Clone)";
+
+    /// <summary>A fresh prefs file with the control scheme chosen.</summary>
+    private static string Prefs(int controls)
+    {
+        string file = Path.Combine(Path.GetTempPath(), "race-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+        File.WriteAllText(file, "int\tCONTROLSINDEX\t" + controls + "\n");
+        return file;
+    }
+
+    /// <summary>From the menu: a single race of two laps on track01 with the three rivals.</summary>
+    private static string SingleRace(string prefs)
+    {
+        return Game.RunWith(prefs, "Preloader", "frames 10", "click Garage/MainMenu/Single", "click Garage/SingleRace/Tracks/track01",
+            "click Garage/SingleRace/Laps", "click Garage/SingleRace/Laps", "click Garage/SingleRace/Laps", "click Garage/SingleRace/Laps",
+            "click Garage/Start", "frames 10");
+    }
+
+    private static IShip Player { get { return Race.Instance.Player; } }
+
+    private static void Until(Func<bool> done, int maxFrames)
+    {
+        for (int i = 0; i < maxFrames && !done(); i++) GameHost.Frames(1);
+    }
+
+    /// <summary>Runs until the start cutscene has started the race, then half a second more.</summary>
+    private static void Started()
+    {
+        Until(() => Race.Instance && Player && Player.LapAttr.isEnabled(), 600);
+        Game.Then("seconds 0.5");
+    }
+
+    private static string Text(string path) { return GameHost.Find(path).guiText.text; }
+
+    [Fact]
+    public void RaceTimeCheckerOrdersFinishersByTotalThenLapThenDistance()
+    {
+        SingleRace(Prefs(1));
+        Started();
+        LapAttribute[] q = (LapAttribute[])Race.Instance.Queue.Clone();
+        foreach (LapAttribute l in q) l.setEnabled(false);
+        q[0].currentLap = 1; q[0].DistanceFromStart = 50f;
+        q[1].currentLap = 2; q[1].DistanceFromStart = 10f;
+        q[2].MetaAchieved = true; q[2].LapTimes.AddRange(new[] { 10f, 12f });
+        q[3].MetaAchieved = true; q[3].LapTimes.AddRange(new[] { 10f, 11f });
+        Race.Instance.raceTimer.checkPlace();
+        Assert.Equal(new[] { 3, 4, 2, 1 }, new[] { q[0].getPlace(), q[1].getPlace(), q[2].getPlace(), q[3].getPlace() });
+        Assert.Same(q[3], Race.Instance.Queue[0]);
+    }
+
+    [Fact]
+    public void TimeTrialLapIsCountedByTheWaypointsAndStored()
+    {
+        string prefs = Prefs(1);
+        Game.RunWith(prefs, "track01");
+        Started();
+        // A waypoint out of order does not count.
+        GameHost.Find("AI_main_waypoints/WP5").SendMessage("OnTriggerEnter", Player.collider);
+        Assert.Equal(0, Player.LapAttr.CurrentWaypoint);
+        Game.Then("tilt 0 -1 -1");
+        Until(() => Player.LapAttr.MetaAchieved, 900);
+
+        LapAttribute lap = Player.LapAttr;
+        Assert.True(Race.Instance.raceTimer.isPlayerEndedRace);
+        Assert.Single(lap.LapTimes);
+        Assert.Equal(Scenes.OnCircle(0f, 1.5f), Player.getRespawnPoint());
+        Game.Then("frames 2");
+        Assert.Equal(lap.LapTimes[0], PlayerPrefs.GetFloat("track01TIME"), 3);
+        Assert.Equal(lap.LapTimes[0], PlayerPrefs.GetFloat("track01LAPTIME"), 3);
+        string shown = Game.Then("show TimeStats(Clone)");
+        Assert.Contains("NEW TOTAL TIME RECORD", shown);
+        Assert.Contains("Lap1/Label active text=\"[b5d6fb]LAP 1\"", shown);
+        Game.Then("click TimeStats(Clone)/Continue", "frames 10");
+        Assert.Equal("garageHD", Engine.LoadedLevel);
+        Assert.Contains(Game.Then("show Garage/TimeTrial/BestLap"), TimeSpan.FromSeconds(lap.LapTimes[0]).Seconds.ToString("D2"));
+    }
+
+    [Theory]
+    [InlineData(0, "touch 160 160 90 260 160")]
+    [InlineData(1, "tilt 0 -1 -1")]
+    [InlineData(2, "touch 160 160 90 260 160")]
+    [InlineData(3, "touch 1180 100 90")]
+    [InlineData(4, "touch 1180 100 90")]
+    [InlineData(5, "touch 740 100 90")]
+    public void EachControlSchemeSteersTheShipAlongTheCircuit(int controls, string input)
+    {
+        Game.RunWith(Prefs(controls), "track01");
+        Started();
+        Game.Then(input, "seconds 3");
+        // Straight ahead the ship leaves the circle after the first waypoint.
+        Assert.True(Player.LapAttr.CurrentWaypoint >= 4, "waypoint " + Player.LapAttr.CurrentWaypoint + " " + Player.transform.position + " " + ((Joystick)Player.MoveAttr.joystick).getInput() + Player.MoveAttr.joystick.GetType());
+    }
+
+    [Fact]
+    public void FixedJoystickOnlyTakesTouchesInItsOwnZone()
+    {
+        // The plain joystick's zone would be the whole bottom-left quarter of the screen.
+        Game.RunWith(Prefs(0), "track01");
+        Started();
+        Game.Then("touch 500 300 90 600 300", "seconds 1");
+        Assert.True(Player.LapAttr.CurrentWaypoint <= 1);
+    }
+
+    [Fact]
+    public void HudShowsLapPlaceTimesAndFinalLap()
+    {
+        SingleRace(Prefs(1));
+        Started();
+        Assert.Equal("1/2", Text(Hud + "/LAP_ANIMATION/LAP_TEXT"));
+        Assert.Matches("^[1-4]/4$", Text(Hud + "/TIME_ANIMATION/PLACE_TEXT"));
+        Game.Then("tilt 0 -1 -1");
+        Until(() => Player.LapAttr.getCurrentLap() == 2, 900);
+        Game.Then("frames 2");
+        MainView hud = (MainView)Player.HUD;
+        Assert.Equal("2/2", Text(Hud + "/LAP_ANIMATION/LAP_TEXT"));
+        Assert.True(hud.finalLap.enabled);
+        Assert.Equal(Player.LapAttr.LapTimes[0], hud.getBestLapTime());
+        Assert.True(hud.getSpeedPercent() > 0.5f && hud.getEnergyPercent() > 0f);
+        Assert.Equal(Player.LapAttr.getPlace() + "/4", Text(Hud + "/TIME_ANIMATION/PLACE_TEXT"));
+    }
+
+    [Fact]
+    public void SingleRaceEndStoresStarsAndListsEveryRacer()
+    {
+        string prefs = Prefs(1);
+        SingleRace(prefs);
+        Started();
+        Game.Then("tilt 0 -1 -1");
+        Until(() => Race.Instance.raceTimer.isPlayerEndedRace, 1800);
+        Game.Then("frames 2");
+        int place = Player.LapAttr.getPlace();
+        Assert.Equal(place, PlayerPrefs.GetInt("track01STARS"));
+        string shown = Game.Then("show SingleRaceStats(Clone)");
+        Assert.Contains("Player/Name active text=\"[ebfb93]" + place + ". PLAYER\"", shown);
+        Assert.Contains("Player/Star" + place + " active", shown);
+        Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(shown, @"Rival\d/Name active text=""\d\. [A-Z]+""").Count);
+        Game.Then("click SingleRaceStats(Clone)/Continue", "frames 10");
+        Assert.Equal("garageHD", Engine.LoadedLevel);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void HudSideFollowsTheControlSchemeChosenInTheQuickMenu()
+    {
+        Game.RunWith(Prefs(0), "track01");
+        Started();
+        Transform lapIcon = GameHost.Find(Hud + "/LAP_SIDE/LAP_ICON").transform;
+        Assert.Equal(Vector3.up, lapIcon.position);
+        // Pause, step the scheme twice (keyboard, accelerometr, virtualjoyleft) and resume.
+        Game.Then("key Escape", "click QuickMenu(Clone)/Settings/keyboard", "click QuickMenu(Clone)/Settings/accelerometr",
+            "click QuickMenu(Clone)/Resume", "frames 1");
+        Assert.Equal(2, MenuModel.Instance.properties.ControlsIndex);
+        Assert.Equal(new Vector3(1f, 1f, 0f), lapIcon.position);
+        Assert.Equal(TextAnchor.LowerRight, GameHost.Find(Hud + "/LAP_ANIMATION/LAP_TEXT").guiText.anchor);
+    }
+}
