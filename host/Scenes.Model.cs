@@ -29,6 +29,8 @@ public static partial class Scenes
         m.playlist = new PlaylistModel();
         foreach (string song in new[] { "SONG ONE", "SONG TWO", "SONG THREE" })
             m.playlist.queue.Add(new PlaylistModel.PlaylistItem { resource = Clip(song, 120f), trackTitle = song, isEnabled = true });
+        // A song of the tune01 music pack: locked until the pack is bought in the shop.
+        m.playlist.queue.Add(new PlaylistModel.PlaylistItem { resource = Clip("BEATS DROP", 120f), trackTitle = "BEATS DROP" });
 
         m.ships = new ShipsModel();
         for (int i = 0; i < Ships.Length; i++)

@@ -167,6 +167,8 @@ public static partial class Scenes
         GameObject flash = Child(viewer, "HitFlash");
         flash.AddComponent<Renderer>();
         energy.flash = flash.AddComponent<HitFlash>();
+        energy.explosionEffect = Effect("Explosion").transform;
+        energy.explosionEffect.gameObject.AddComponent<Burst>();
         var weapons = root.AddComponent<WeaponAttribute>();
         weapons.cannon = cannon.transform;
         GameObject gun = Child(root, "Weapon");
@@ -180,7 +182,13 @@ public static partial class Scenes
         return root;
     }
 
-    /// <summary>A blank hit effect with the sound the particle pool plays.</summary>
+    /// <summary>What a particle effect's autodestruct does in Unity: the object goes after a second.</summary>
+    private class Burst : MonoBehaviour
+    {
+        void Start() { Destroy(gameObject, 1f); }
+    }
+
+    /// <summary>A blank effect with the sound the game plays on it.</summary>
     private static GameObject Effect(string name)
     {
         GameObject go = Engine.CreatePrefab(name);
@@ -208,8 +216,8 @@ public static partial class Scenes
             ScreenButton(Animated(hud, "1SLOT_ANIMATION" + suffix), "AUTOPILOT_BUTTON", 0f, false);
             ScreenButton(Animated(hud, "2SLOT_ANIMATION" + suffix), "NITRO_BUTTON", 200f, false);
             GameObject slot3 = Animated(hud, "3SLOT_ANIMATION" + suffix);
-            ScreenButton(slot3, "GUN_BUTTON", 400f, false);
-            ScreenButton(slot3, "ROCKETS_BUTTON", 400f, false);
+            ScreenButton(slot3, "GUN_BUTTON", 400f, true);
+            ScreenButton(slot3, "ROCKETS_BUTTON", 400f, true);
             Child<GUIText>(slot3, "AMMO_TEXT");
             ScreenButton(Child(hud, "BREAK" + suffix), "BREAK_BUTTON", 600f, false);
         }
@@ -270,14 +278,15 @@ public static partial class Scenes
 
     /// <summary>The cutscenes: the start one flies by (its caption shown by showLabelEvent) and
     /// starts the race through its last clip's startRaceEvent; the end one follows the player with
-    /// a caption. Clips are blank: they last their length and send their events.</summary>
+    /// a caption at once (the results screen slows time 40 times meanwhile). Clips are blank: they
+    /// last their length and send their events.</summary>
     private static CameraAnimation CameraAnimationPrefab()
     {
         GameObject go = Engine.CreatePrefab("CameraAnimation");
         CameraAnimation anim = go.AddComponent<CameraAnimation>();
         anim.startAnimation = Director(go, "StartCamera", "flyby", 2f, new AnimationEvent { time = 0.5f, functionName = "showLabelEvent" });
         anim.startAnimation.animations.Add(new DirectorTool.Clip { animation = Cut("start", 1f, new AnimationEvent { time = 1f, functionName = "startRaceEvent" }), fullAnim = true, skipable = false, uniqueName = "start" });
-        anim.endAnimation = Director(go, "EndCamera", "finish", 5f, new AnimationEvent { functionName = "parentToPlayer" }, new AnimationEvent { time = 0.5f, functionName = "showLabelEvent" });
+        anim.endAnimation = Director(go, "EndCamera", "finish", 5f, new AnimationEvent { functionName = "parentToPlayer" }, new AnimationEvent { time = 0.02f, functionName = "showLabelEvent" });
         return anim;
     }
 
@@ -395,8 +404,8 @@ public static partial class Scenes
 
     private static GameObject CareerStatsPrefab()
     {
+        // Active as made: CareerStats.show does not activate its own object, and its Update reads Continue.
         GameObject go = Engine.CreatePrefab("CareerStats");
-        go.active = false;
         CareerStats stats = go.AddComponent<CareerStats>();
         stats.raceStats = Child(go, "RaceStats");
         stats.positions = RowPositions;

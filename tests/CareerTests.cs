@@ -24,9 +24,11 @@ public class CareerTests
     /// circuit through the waypoint triggers, so the player finishes first.</summary>
     private static void Race()
     {
-        Game.Then("click Garage/Start", "frames 3", "seconds 2");
+        Game.Then("click Garage/Start", "frames 3");
+        IShip ship = global::Race.Instance.Player;
+        for (int i = 0; i < 300 && !ship.LapAttr.isEnabled(); i++) Game.Then("frames 1");
         WaypointTrigger[] waypoints = TagWaypoints.getWaypoints(GameObject.Find("AI_main_waypoints"));
-        Transform player = ((Component)global::Race.Instance.Player).transform;
+        Transform player = ((Component)ship).transform;
         for (int i = 1; i <= waypoints.Length; i++)
         {
             player.position = waypoints[i % waypoints.Length].transform.position;

@@ -35,7 +35,8 @@ public class QuickMenuTests
             "click " + Q + "Settings/Vibra");
         var props = MenuModel.Instance.properties;
         Assert.Equal(1, PlayerPrefs.GetInt("CONTROLSINDEX"));
-        Assert.Equal((0.9f + props.minSensitivityValue) * props.controllerSensitivity(), Player.MoveAttr.Current.Sensitivity, 4);
+        // The tilt control stores its sensitivity doubled.
+        Assert.Equal((0.9f + props.minSensitivityValue) * props.controllerSensitivity() * 2f, Player.MoveAttr.Current.Sensitivity, 4);
         Assert.Equal(0.9f, PlayerPrefs.GetFloat("accelerometrSENSITIVITY"), 4);
         Assert.True(MusicManager.Instance.MuteMusic);
         Assert.Equal(0.3f, MusicManager.Instance.SoundVolume, 4);

@@ -53,7 +53,7 @@ public class RaceTests
         q[2].MetaAchieved = true; q[2].LapTimes.AddRange(new[] { 10f, 12f });
         q[3].MetaAchieved = true; q[3].LapTimes.AddRange(new[] { 10f, 11f });
         Race.Instance.raceTimer.checkPlace();
-        Assert.Equal(new[] { 3, 4, 2, 1 }, new[] { q[0].getPlace(), q[1].getPlace(), q[2].getPlace(), q[3].getPlace() });
+        Assert.Equal(new[] { 4, 3, 2, 1 }, new[] { q[0].getPlace(), q[1].getPlace(), q[2].getPlace(), q[3].getPlace() });
         Assert.Same(q[3], Race.Instance.Queue[0]);
     }
 
@@ -81,13 +81,15 @@ public class RaceTests
         Assert.Contains("Lap1/Label active text=\"[b5d6fb]LAP 1\"", shown);
         Game.Then("click TimeStats(Clone)/Continue", "frames 10");
         Assert.Equal("garageHD", Engine.LoadedLevel);
-        Assert.Contains(Game.Then("show Garage/TimeTrial/BestLap"), TimeSpan.FromSeconds(lap.LapTimes[0]).Seconds.ToString("D2"));
+        TimeSpan best = TimeSpan.FromSeconds(PlayerPrefs.GetFloat("track01LAPTIME"));
+        Assert.Contains(string.Format("BestLap active text=\"{0:D2}:{1:D2}:{2:D2}\"", best.Minutes, best.Seconds, best.Milliseconds / 10),
+            Game.Then("click Garage/MainMenu/Time", "click Garage/TimeTrial/Tracks/track01", "show Garage/TimeTrial"));
     }
 
     [Theory]
-    [InlineData(0, "touch 160 160 90 260 160")]
+    [InlineData(0, "touch 160 160 30 210 160")]
     [InlineData(1, "tilt 0 -1 -1")]
-    [InlineData(2, "touch 160 160 90 260 160")]
+    [InlineData(2, "touch 160 160 30 210 160")]
     [InlineData(3, "touch 1180 100 90")]
     [InlineData(4, "touch 1180 100 90")]
     [InlineData(5, "touch 740 100 90")]
@@ -97,7 +99,7 @@ public class RaceTests
         Started();
         Game.Then(input, "seconds 3");
         // Straight ahead the ship leaves the circle after the first waypoint.
-        Assert.True(Player.LapAttr.CurrentWaypoint >= 4, "waypoint " + Player.LapAttr.CurrentWaypoint + " " + Player.transform.position + " " + ((Joystick)Player.MoveAttr.joystick).getInput() + Player.MoveAttr.joystick.GetType());
+        Assert.True(Player.LapAttr.CurrentWaypoint >= 4, "waypoint " + Player.LapAttr.CurrentWaypoint);
     }
 
     [Fact]

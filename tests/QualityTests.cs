@@ -1,0 +1,141 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The benchmark, the quality level in a race, screen sizes, equalizers and cutscenes.</summary>
+[Collection("game")]
+public class QualityTests
+{
+    private static string Prefs(string lines)
+    {
+        string file = Path.Combine(Path.GetTempPath(), "quality-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+        File.WriteAllText(file, lines);
+        return file;
+    }
+
+    private static void Until(Func<bool> done, int maxFrames)
+    {
+        for (int i = 0; i < maxFrames && !done(); i++) GameHost.Frames(1);
+    }
+
+    private static Material Glow(string path) { return GameHost.Find(path).renderer.material; }
+
+    [Fact]
+    public void BenchmarkRacesAiShipsMeasuresTheFrameRateStoresTheLevelAndContinues()
+    {
+        Engine.FrameTime = 1f / 60f;
+        try
+        {
+            string output = Game.Run("Benchmark", "seconds 21");
+            Assert.Contains("ACHIEVED 59.9", output);
+            Assert.Equal(3, UnityEngine.Object.FindObjectsOfType(typeof(Ship)).Length);
+            foreach (Ship ship in UnityEngine.Object.FindObjectsOfType(typeof(Ship)))
+                Assert.True(Vector3.Distance(ship.transform.position, new Vector3(-100f, 1.5f, -14f)) > 30f);
+            Assert.Equal("quality set to medium", GameHost.Find("Benchmark/Text").guiText.text);
+            Assert.Equal(1, PlayerPrefs.GetInt("QualityLevel"));
+            Assert.Contains("PRELOADER", Game.Then("touch 640 400 1"));
+        }
+        finally { Engine.FrameTime = 1f / 30f; }
+    }
+
+    [Fact]
+    public void BelowTheRamLimitBenchmarkSetsLowAtOnceWithoutShips()
+    {
+        Environment.SetEnvironmentVariable("SYSTEM_MEMORY_MB", "256");
+        try
+        {
+            string output = Game.RunWith(Prefs("int\tQualityLevel\t2\n"), "Benchmark", "frames 2");
+            Assert.Contains("ONLY 256 RAM", output);
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(Ship)));
+            Assert.Equal("quality set to low", GameHost.Find("Benchmark/Text").guiText.text);
+            Assert.Equal(0, PlayerPrefs.GetInt("QualityLevel"));
+        }
+        finally { Environment.SetEnvironmentVariable("SYSTEM_MEMORY_MB", null); }
+    }
+
+    [Theory]
+    [InlineData(0, "Mobile/Unlit (Supports Lightmap)", "ReflectiveEmmisive", 200, "lq_ground_MainTex", 100, 90f)]
+    [InlineData(2, "Mobile/Diffuse", "AngryBots/ReflectiveGeometry", 300, "hq_ground_MainTex", 150, 120f)]
+    public void StoredLevelPicksPrefabSetsShadersTexturesDistancesAndEffects(int level, string shader0, string shader1, int lod, string texture, int shipDistance, float cull)
+    {
+        Game.RunWith(Prefs("int\tQualityLevel\t" + level + "\n"), "track01", "frames 3");
+        bool high = level == 2;
+        Assert.NotNull(GameHost.Find("LowQlSet(Clone)"));
+        Assert.Equal(high, GameHost.Find("HighQlSet(Clone)") != null);
+        Assert.Equal(high, GameHost.Find("Main Camera").GetComponent<MobileBloom>().enabled);
+        Assert.Equal(cull, GameHost.Find("Main Camera").camera.layerCullDistances[10]);
+        Assert.Equal(shipDistance, LodManager.Instance.ShipDistance);
+        Assert.Equal(!high, LodManager.Instance.DisableExhaust);
+        Assert.True(GameHost.Find("Quality" + level).active);
+        Assert.False(GameHost.Find("Quality1").active);
+        Material[] m = GameHost.Find("Scenery").renderer.sharedMaterials;
+        Assert.Equal(new[] { shader0, shader1 }, new[] { m[0].shader.name, m[1].shader.name });
+        Assert.Equal(lod, m[0].shader.maximumLOD);
+        Assert.Equal(texture, m[0].GetTexture("_MainTex").name);
+    }
+
+    [Fact]
+    public void An800x480ScreenGetsTheSdHudCutscenesAndQuickMenu()
+    {
+        Screen.SetSize(800, 480);
+        try
+        {
+            Game.Run("track01", "frames 1");
+            Assert.Null(GameHost.Find("HUD(Clone)"));
+            Assert.NotNull(GameHost.Find("HUD_SD(Clone)"));
+            Assert.NotNull(GameHost.Find("QuickMenuSD(Clone)"));
+            Assert.NotNull(GameHost.Find("ResolutionManager/CameraAnimationSD(Clone)"));
+            Assert.NotNull(GameHost.Find("Resolutions/HUD_SD(Clone)").GetComponent<MainView>());
+            Assert.NotNull(GameHost.Find("Resolutions/QuickMenuSD(Clone)"));
+        }
+        finally { Screen.SetSize(1280, 800); }
+    }
+
+    [Theory]
+    [InlineData(1)]
+    [InlineData(0)]
+    public void EqualizerGlowFollowsTheSpeedWhenOnAndStaysStillWhenOff(int on)
+    {
+        Game.RunWith(Prefs("int\tCONTROLSINDEX\t1\n"), "track01");
+        MenuModel.Instance.properties.Equalizer = on == 1;
+        Game.Then("tilt 0 -1 -1", "seconds 5");
+        float speed = Race.Instance.Player.HUD.getSpeedPercent();
+        Assert.True(speed > 0.3f);
+        foreach (string eq in new[] { "NeonSpeed", "NeonTunes" })
+        {
+            Assert.Equal(on * speed, Glow(eq).GetFloat("_intensivity"), 1);
+            // The audio stand-in's spectrum is silence: the glow never takes the change colour (red).
+            Assert.True(Glow(eq).color.r < 0.1f);
+        }
+    }
+
+    [Fact]
+    public void CutscenesPlayClipsAndCaptionsStartTheRaceEndAtTheFinishIn3D()
+    {
+        Game.RunWith(Prefs("int\tCONTROLSINDEX\t1\n"), "track01");
+        MenuModel.Instance.properties.setMode3d(true);
+        try
+        {
+            const string start = "ResolutionManager/CameraAnimation(Clone)/StartCamera";
+            Game.Then("seconds 1");
+            Assert.True(GameHost.Find(start + "/Caption").guiTexture.enabled);
+            Assert.NotNull(GameHost.Find(start + "/Left Camera"));
+            Assert.False(GameHost.Find("Main Camera").camera.enabled);
+            Assert.True(Race.Instance.Player.rigidbody.isKinematic);
+            Game.Then("seconds 2.1");
+            Assert.Null(GameHost.Find(start));
+            Assert.False(Race.Instance.Player.rigidbody.isKinematic);
+            Assert.True(GameHost.Find("Main Camera/Right Camera").camera.enabled);
+
+            Game.Then("tilt 0 -1 -1");
+            Until(() => Race.Instance.raceTimer.isPlayerEndedRace, 900);
+            Game.Then("seconds 1");
+            Transform end = Race.Instance.Player.shipViewer.Find("EndCamera");
+            Assert.True(end.Find("Caption").guiTexture.enabled);
+            Assert.True(end.Find("Left Camera").camera.enabled);
+            Assert.False(GameHost.Find("Main Camera/Right Camera").camera.enabled);
+        }
+        finally { MenuModel.Instance.properties.setMode3d(false); }
+    }
+}
