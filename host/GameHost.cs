@@ -16,6 +16,7 @@ public static class GameHost
     public static void Start(string scene)
     {
         Engine.Reset();
+        GoogleIAB.reset();
         PlayerPrefs.Reload();
         Scenes.RegisterResources();
         Engine.SceneBuilder = Scenes.Build;

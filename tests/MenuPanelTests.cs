@@ -85,6 +85,7 @@ public class MenuPanelTests
             "click Garage/Rivals/Ships/FALCON", "click Garage/Rivals/Back");
         Assert.True(Active("Garage/SingleRace"));
         Assert.False(MenuModel.Instance.ships.getShipByName("VIPER").IsUsed);
+        Assert.False(MenuModel.Instance.ships.getShipByName("FALCON").IsUsed);
         Assert.True(MenuModel.Instance.ships.getShipByName("HORNET").IsUsed);
         var race = new SingleRace();
         race.init();
@@ -97,7 +98,7 @@ public class MenuPanelTests
         string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
         Game.RunWith(prefs, "Preloader", "frames 3", "click Garage/Popup/No", "click Garage/MainMenu/Options",
             "slide Garage/Options/MusicVolume 0.25", "slide Garage/Options/Sensitivity 0.8", "click Garage/Options/MusicOn",
-            "click Garage/Options/Mode3D", "click Garage/Options/Controls_keyboard", "click Garage/Options/Quality0", "quit");
+            "click Garage/Options/Mode3D", "click Garage/Options/Controls_keyboard", "click Garage/Options/Quality0", "click Garage/Options/UnlockAll", "quit");
         Assert.Equal(0f, MusicManager.Instance.getMusicSource().volume);
         Game.RunWith(prefs, "Preloader", "frames 3", "click Garage/MainMenu/Options");
         PropertiesModel p = MenuModel.Instance.properties;
@@ -106,9 +107,11 @@ public class MenuPanelTests
         Assert.True(p.isMode3d());
         Assert.Equal(1, p.ControlsIndex);
         Assert.Equal(1, p.QualityLevel);
+        Assert.True(MenuModel.Instance.races.getRaceByName("track02").Unlocked);
         Assert.Equal(0.8f, p.controls[0].Sensitivity);
         Assert.True(Active("Garage/Options/Controls_accelerometr"));
         Assert.Equal("_gs_OFF", GameHost.Find("Garage/Options/MusicOn").GetComponent<UISprite>().spriteName);
+        Game.Then("click Garage/Options/Mode3D"); // CameraControl.mode is static: back to 2D for the next tests
     }
 
     [Fact]
@@ -130,7 +133,7 @@ public class MenuPanelTests
         Game.Run("Preloader", "frames 3", "click Garage/Popup/Yes", "frames 1");
         Assert.True(Active("Garage/HowToPlay/keyboard"));
         Assert.False(Active("Garage/HowToPlay/accelerometr"));
-        Assert.NotNull(MenuModel.Instance.Popup);
+        Assert.Same(GameHost.Find("Garage/Notice").GetComponent<PopupDialog>(), MenuModel.Instance.Popup);
         Game.Then("click Garage/MainMenu/Options", "click Garage/Options/Credits", "frames 2");
         Assert.Equal(new Vector3(2f, 2f, 1f), GameHost.Find("Garage/Options/Credits").transform.localScale);
         Assert.True(Active("Garage/Options/Vibrations"));

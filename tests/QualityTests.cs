@@ -31,7 +31,7 @@ public class QualityTests
             Assert.Contains("ACHIEVED 59.9", output);
             Assert.Equal(3, UnityEngine.Object.FindObjectsOfType(typeof(Ship)).Length);
             foreach (Ship ship in UnityEngine.Object.FindObjectsOfType(typeof(Ship)))
-                Assert.True(Vector3.Distance(ship.transform.position, new Vector3(-100f, 1.5f, -14f)) > 30f);
+                Assert.True(ship.getCurrentSpeed() > 0.5f && ship.LapAttr.isEnabled());
             Assert.Equal("quality set to medium", GameHost.Find("Benchmark/Text").guiText.text);
             Assert.Equal(1, PlayerPrefs.GetInt("QualityLevel"));
             Assert.Contains("PRELOADER", Game.Then("touch 640 400 1"));
@@ -105,8 +105,9 @@ public class QualityTests
         foreach (string eq in new[] { "NeonSpeed", "NeonTunes" })
         {
             Assert.Equal(on * speed, Glow(eq).GetFloat("_intensivity"), 1);
-            // The audio stand-in's spectrum is silence: the glow never takes the change colour (red).
-            Assert.True(Glow(eq).color.r < 0.1f);
+            // On, the spectrum (silence from the audio stand-in) keeps the base colour (blue), never
+            // the change colour (red); off, the material keeps its own white.
+            Assert.Equal(on == 1, Glow(eq).color.r < 0.1f);
         }
     }
 
