@@ -12,8 +12,7 @@
 // state synchronisation are not stood in for.
 //
 // Unlike Unity, one process may be server and client at once (the network test scene has both on
-// one object); peerType then reports Server. The NETWORK_PORT setting, when set, replaces the
-// game's port on both sides.
+// one object); peerType then reports Server.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -123,13 +122,6 @@ namespace UnityEngine
 
         private static string Address() { return Engine.Setting("NETWORK_ADDRESS", "127.0.0.1"); }
 
-        private static int Port(int gamePort)
-        {
-            int p;
-            string s = Engine.Setting("NETWORK_PORT", "");
-            return s.Length > 0 && int.TryParse(s, out p) ? p : gamePort;
-        }
-
         // ---- state ----
 
         public static NetworkPeerType peerType
@@ -186,7 +178,7 @@ namespace UnityEngine
                 if (listener != null) return NetworkConnectionError.AlreadyConnectedToServer;
                 IPAddress bind;
                 if (!IPAddress.TryParse(Address(), out bind)) bind = IPAddress.Loopback;
-                int port = Port(listenPort);
+                int port = listenPort;
                 TcpListener l;
                 try
                 {
@@ -293,7 +285,7 @@ namespace UnityEngine
                 generation = ++clientGeneration;
             }
             string host = Address();
-            int port = Port(remotePort);
+            int port = remotePort;
             Interlocked.Increment(ref inFlight);
             Task.Run(() => Dial(host, port, generation));
             return NetworkConnectionError.NoError;
