@@ -90,8 +90,9 @@ public static partial class Scenes
 
         Equalizer<RmsEqualizer>("NeonSpeed");
         Equalizer<TunesEqualizer>("NeonTunes");
-        new GameObject("Pulse").AddComponent<Renderer>().material = new Material(Shader.Find("Emmisive"));
-        GameObject.Find("Pulse").AddComponent<EmmisiveRange>();
+        Renderer pulse = new GameObject("Pulse").AddComponent<Renderer>();
+        pulse.material = new Material(Shader.Find("Emmisive"));
+        pulse.gameObject.AddComponent<EmmisiveRange>();
     }
 
     private static void Equalizer<T>(string name) where T : IEqualizer

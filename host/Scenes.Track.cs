@@ -414,7 +414,7 @@ public static partial class Scenes
         stats.continueButton = NButton(go, "Continue");
         stats.cupStats = Child(go, "CupStats");
         stats.table = new List<CareerStats.TableView>();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < Ships.Length; i++)
         {
             GameObject row = Child(stats.cupStats, "Row" + (i + 1));
             stats.table.Add(new CareerStats.TableView { profileName = Label(row, "Name"), points = Label(row, "Points"), up = Child(row, "Up"), down = Child(row, "Down"), same = Child(row, "Same") });

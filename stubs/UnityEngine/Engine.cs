@@ -266,7 +266,10 @@ namespace UnityEngine
             if (go != null)
             {
                 foreach (Transform c in go.transform.children.ToArray()) DestroyNow(c.gameObject);
-                foreach (Component c in go.components.ToArray()) DestroyComponent(c);
+                Component[] comps = go.components.ToArray();
+                foreach (Component c in comps) Notify(c, "OnDisable");
+                foreach (Component c in comps) Notify(c, "OnDestroy");
+                foreach (Component c in comps) c.destroyed = true;
                 go.transform.setParentLocal(null);
                 go.destroyed = true;
                 scene.Remove(go);
@@ -276,22 +279,21 @@ namespace UnityEngine
             if (comp is Transform) { DestroyNow(comp.gameObject); return; }
             if (comp != null)
             {
-                DestroyComponent(comp);
+                Notify(comp, "OnDisable");
+                Notify(comp, "OnDestroy");
+                comp.destroyed = true;
                 comp.gameObject.components.Remove(comp);
                 return;
             }
             obj.destroyed = true;
         }
 
-        private static void DestroyComponent(Component c)
+        /// <summary>Sends OnDisable (to an enabled behaviour on an active object) or OnDestroy before destruction.</summary>
+        private static void Notify(Component c, string message)
         {
             Behaviour b = c as Behaviour;
-            if (b != null && b.awoken && !c.gameObject.isAsset)
-            {
-                if (b.enabled && c.gameObject.active) Call(b, "OnDisable", null);
-                Call(b, "OnDestroy", null);
-            }
-            c.destroyed = true;
+            if (b == null || !b.awoken || c.gameObject.isAsset || c.destroyed) return;
+            if (message == "OnDestroy" || (b.enabled && c.gameObject.active)) Call(b, message, null);
         }
 
         private static void RunDestroys()
