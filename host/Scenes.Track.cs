@@ -257,6 +257,8 @@ public static partial class Scenes
         view.finalLap = finalLap.AddComponent<GUITexture>();
         view.flashBars = new[] { new Texture2D(1, 1), new Texture2D(1, 1) };
         view.speedBar = view.energyBar = new Texture2D(1, 1);
+        // The "take" icons shown on a kill; Bullet.takeIndexIcon picks [3].
+        view.icons = new[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
         return view;
     }
 

@@ -1,0 +1,117 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Rivals, weapons, energy, nitro and autopilot in a single race reached from the garage.</summary>
+[Collection("game")]
+public class CombatTests
+{
+    // HUD buttons (pixels from the left, bottom row): autopilot 0-200, nitro 200-400, gun 400-600.
+    private const string Autopilot = "touch 100 100 2", Nitro = "touch 300 100 2", Gun = "touch 500 100 14";
+
+    /// <summary>Starts a single race with the player's saved upgrades; returns when the HUD is up.</summary>
+    private static IShip Race(params string[] bought)
+    {
+        string prefs = Path.Combine(Path.GetTempPath(), "combat-" + System.Guid.NewGuid().ToString("N") + ".prefs");
+        File.WriteAllLines(prefs, bought.Select(u => "int\tFALCON" + u + "BOUGHT\t1"));
+        Game.RunWith(prefs, "Preloader", "seconds 2", "click Garage/MainMenu/Single", "frames 2", "click Garage/Start", "seconds 2.5");
+        return global::Race.Instance.Player;
+    }
+
+    private static IShip[] Rivals() { return global::Race.Instance.ShipsList.Where(s => s != global::Race.Instance.Player).ToArray(); }
+
+    [Fact]
+    public void RivalsKeepTheirGunsTakeTheDifficultyAndLapToTheFinish()
+    {
+        Race();
+        Game.Then("seconds 40");
+
+        Assert.Equal(3, Rivals().Length);
+        foreach (IShip rival in Rivals())
+        {
+            Assert.True(rival.WeaponAttr.currentWeapon, rival.name + " lost its gun");
+            Assert.Equal(0.01f, rival.AiAttr.increaseSpeedMultiplier); // EASY, through IDiffSwitchable
+            Assert.True(rival.LapAttr.MetaAchieved, rival.name + " did not finish its 3 laps");
+        }
+    }
+
+    [Fact]
+    public void PlayerShootsARivalUntilItIsDestroyedThenItRespawnsAndKillPointsShowOnTheHud()
+    {
+        Race("Gun", "Ammo", "Autopilot");
+        IShip destroyed = null;
+        for (int i = 0; i < 14 && destroyed == null; i++)
+        {
+            Game.Then(i == 2 ? Autopilot : "", Gun); // the autopilot follows the rivals round the track
+            destroyed = Rivals().FirstOrDefault(r => r.EnergyAttr.getCurrentEnergy() == 0);
+        }
+
+        Assert.NotNull(destroyed);
+        Assert.True(destroyed.rigidbody.isKinematic);
+        int points = global::Race.Instance.Player.PointsAttr.getBonusPoints();
+        Assert.True(points >= 100);
+        Assert.Contains("POINTS_TEXT active guiText=\"" + points.ToString("00000") + "\"", Game.Then("show HUD(Clone)/POINTS_ANIMATION"));
+
+        Game.Then("seconds 2");
+        Assert.Equal(100, destroyed.EnergyAttr.getCurrentEnergy());
+        Assert.False(destroyed.rigidbody.isKinematic);
+        Assert.True(Vector3.Distance(destroyed.transform.position, destroyed.getRespawnPoint()) < 40f);
+    }
+
+    [Fact]
+    public void NitroFromTheHudRaisesSpeedAndFieldOfViewForItsTimeOnce()
+    {
+        IShip player = Race("Nitro");
+        player.NitroAttr.nitroLengthTime = 2f;
+        Game.Then("seconds 1", Nitro);
+
+        Assert.True(player.NitroAttr.isRunning());
+        Assert.Equal(player.maxSpeed * 1.6f, player.destinationMaxSpeed, 3);
+        Assert.Equal(120f, player.destinationFOV);
+        Game.Then("seconds 2.5", Nitro);
+        Assert.False(player.NitroAttr.isRunning());
+        Assert.Equal(player.maxSpeed, player.destinationMaxSpeed);
+        Assert.Equal(player.FOV, player.destinationFOV);
+    }
+
+    [Fact]
+    public void AutopilotFromTheHudFliesTheWaypointsAndASecondPressStopsIt()
+    {
+        IShip player = Race("Autopilot");
+        Game.Then("seconds 1", Autopilot, "seconds 5");
+
+        Assert.True(player.AutoAttr.AutopilotStarted);
+        Assert.False(player.MoveAttr.enabled);
+        Assert.True(player.LapAttr.CurrentWaypoint >= 4, "waypoint " + player.LapAttr.CurrentWaypoint);
+        Game.Then(Autopilot);
+        Assert.False(player.AutoAttr.AutopilotStarted);
+        Assert.False(player.AutoAttr.isRunning());
+        Assert.True(player.MoveAttr.enabled);
+    }
+
+    [Fact]
+    public void DamageIsScaledByDifficultyAndArmor()
+    {
+        IShip player = Race("Armor");
+        Game.Then("seconds 1");
+
+        player.EnergyAttr.changeEnergy(-20); // EASY 0.5 times armor 0.9
+        Assert.Equal(91, player.EnergyAttr.getCurrentEnergy());
+    }
+
+    [Fact]
+    public void TheShieldBlocksDamageForItsTime()
+    {
+        IShip player = Race();
+        Game.Then("seconds 1");
+        player.EnergyAttr.ShieldLengthTime = 2f;
+        player.EnergyAttr.start();
+
+        player.EnergyAttr.changeEnergy(-20);
+        Assert.Equal(100, player.EnergyAttr.getCurrentEnergy());
+        Game.Then("seconds 2.5");
+        player.EnergyAttr.changeEnergy(-20);
+        Assert.Equal(90, player.EnergyAttr.getCurrentEnergy());
+    }
+}
