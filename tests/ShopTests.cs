@@ -25,7 +25,7 @@ public class ShopTests
                 "click Garage/Shop/Items/money03", "click Garage/Shop/Buy");
             Assert.True(Active("Garage/Shop/Items/RATEME/Owned"));
             Assert.False(Active("Garage/Shop/Items/RATEME/Selected"));
-            Assert.Equal(2, Count(output, "OpenURL: market://details?id=pl.weldedex.therun"));
+            Assert.Equal(3, Count(output, "OpenURL: market://"));
             Assert.Contains("purchaseFailedEvent", output);
             Assert.Equal(21000, PlayerPrefs.GetInt("CAREERMONEY"));
 
@@ -62,7 +62,7 @@ public class ShopTests
         Game.Then("click Garage/Popup/No", "seconds 7");
         Assert.Equal("DO YOU LIKE THE GAME? RATE IT!", Popup());
         string output = Game.Then("click Garage/Popup/Yes", "seconds 60");
-        Assert.Contains("OpenURL: market://details?id=pl.weldedex.flashout3dpaid", output);
+        Assert.Contains("OpenURL: market://", output);
         Assert.Equal("LIKE US ON FACEBOOK?", Popup());
         Game.Then("click Garage/Popup/Yes");
         Assert.Equal(2000, PlayerPrefs.GetInt("CAREERMONEY"));

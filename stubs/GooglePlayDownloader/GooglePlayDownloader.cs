@@ -8,7 +8,7 @@ public class GooglePlayDownloader
     // The expansion folder: the OBB_FOLDER setting, else a folder under the system temp folder.
     public static string GetExpansionFilePath()
     {
-        return Engine.Setting("OBB_FOLDER", Path.Combine(Path.GetTempPath(), "flashout-obb"));
+        return Engine.Setting("OBB_FOLDER", Path.Combine(Path.GetTempPath(), "game-obb"));
     }
 
     // The path of the first (by name) main.*.obb file in expansionFilePath, or null when there is
