@@ -10,18 +10,8 @@ public static partial class Scenes
         MenuModel();
         var music = new GameObject("MusicManager").AddComponent<MusicManager>();
         for (int i = 0; i < 20; i++) music.soundPool.Add(Clip("sound" + i, 1f));
-        GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
-        cam.transform.position = new Vector3(0f, 60f, 0f);
-        cam.AddComponent<Camera>();
-        cam.AddComponent<AudioSource>();
-        Child(cam, "Audio1").AddComponent<AudioSource>();
-        Child(cam, "Audio2").AddComponent<AudioSource>();
-        cam.AddComponent<CameraControl>();
-
-        GameObject ground = new GameObject("Ground") { tag = "Ground", layer = 10 };
-        var box = ground.AddComponent<BoxCollider>();
-        box.size = new Vector3(1000f, 2f, 1000f);
-        box.center = new Vector3(0f, -1f, 0f);
+        RaceCamera().transform.position = new Vector3(0f, 60f, 0f);
+        Ground();
         // The circle of waypoints starts at its west point, where the ships (spawned facing +z) head.
         GameObject waypoints = new GameObject("AI_main_waypoints");
         for (int i = 0; i < TrackWaypoints; i++)

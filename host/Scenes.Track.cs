@@ -37,17 +37,8 @@ public static partial class Scenes
         hits.rocketSmallParticle = Effect("RocketSmallHit");
         new GameObject("CameraManager").AddComponent<CameraManager>().ProcessGroups = new CameraManager.ProcessGroup[0];
 
-        GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
-        cam.AddComponent<Camera>();
-        cam.AddComponent<AudioSource>();
-        Child(cam, "Audio1").AddComponent<AudioSource>();
-        Child(cam, "Audio2").AddComponent<AudioSource>();
-        cam.AddComponent<CameraControl>();
-
-        GameObject ground = new GameObject("Ground") { tag = "Ground", layer = 10 };
-        var box = ground.AddComponent<BoxCollider>();
-        box.size = new Vector3(1000f, 2f, 1000f);
-        box.center = new Vector3(0f, -1f, 0f);
+        GameObject cam = RaceCamera();
+        Ground();
 
         // Waypoint i sits on the circle; its trigger is a spoke from the centre to 30 beyond the
         // circle, so every ship that goes round crosses it. Layer 2 keeps raycasts off it.
@@ -425,5 +416,29 @@ public static partial class Scenes
         stats.cupBar = Child(go, "CupBar");
         stats.finalBar = Child(go, "FinalBar");
         return go;
+    }
+}
+
+public static partial class Scenes
+{
+    /// <summary>The main camera of a race, with CameraControl and its two audio children.</summary>
+    private static GameObject RaceCamera()
+    {
+        GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
+        cam.AddComponent<Camera>();
+        cam.AddComponent<AudioSource>();
+        Child(cam, "Audio1").AddComponent<AudioSource>();
+        Child(cam, "Audio2").AddComponent<AudioSource>();
+        cam.AddComponent<CameraControl>();
+        return cam;
+    }
+
+    /// <summary>Flat ground under the circuit.</summary>
+    private static void Ground()
+    {
+        GameObject ground = new GameObject("Ground") { tag = "Ground", layer = 10 };
+        var box = ground.AddComponent<BoxCollider>();
+        box.size = new Vector3(1000f, 2f, 1000f);
+        box.center = new Vector3(0f, -1f, 0f);
     }
 }
