@@ -108,9 +108,11 @@ public static partial class Scenes
         resolution.quickMenuHighPrefab = QuickMenuPrefab().GetComponent<QuickMenu>();
         var sd = new Vector2(800f, 480f);
         var own = new Vector2(Screen.width, Screen.height);
+        // TestHUD: the fallback a group without a MainView would use.
+        TestHUD test = Engine.CreatePrefab("TestHUD").AddComponent<TestHUD>();
         resolution.groups = new[] {
-            new ResolutionManager.ResolutionGroup { resolution = sd, hudName = hudSD, cameraAnimationName = cutsSD },
-            new ResolutionManager.ResolutionGroup { resolution = own, hudName = hud, cameraAnimationName = CameraAnimationPrefab() } };
+            new ResolutionManager.ResolutionGroup { resolution = sd, hudName = hudSD, hudTest = test, cameraAnimationName = cutsSD },
+            new ResolutionManager.ResolutionGroup { resolution = own, hudName = hud, hudTest = test, cameraAnimationName = CameraAnimationPrefab() } };
 
         GameObject sizes = new GameObject("Resolutions");
         sizes.AddComponent<HudResolution>().huds = new[] {

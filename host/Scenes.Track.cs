@@ -39,6 +39,11 @@ public static partial class Scenes
 
         GameObject cam = RaceCamera();
         Ground();
+        // A sign beside the start line that keeps facing the camera.
+        GameObject sign = new GameObject("Sign");
+        sign.transform.position = new Vector3(20f, 6f, TrackRadius + 20f);
+        sign.AddComponent<Renderer>();
+        sign.AddComponent<Billboard>();
 
         // Waypoint i sits on the circle; its trigger is a spoke from the centre to 30 beyond the
         // circle, so every ship that goes round crosses it. Layer 2 keeps raycasts off it.
@@ -142,6 +147,14 @@ public static partial class Scenes
         var alpha = Child<AlphaTarget>(viewer, "AlphaTarget");
         alpha.target = Child(alpha.gameObject, "Flash");
         alpha.target.AddComponent<Renderer>().material = new Material(Shader.Find("Decal"));
+        // The lock markers, hidden until shown (off the viewer, which initShip shows whole); the
+        // player-lock one fades through its decal's _alpha.
+        var targets = Child<TargetShip>(root, "TargetShip");
+        targets.aiTarget = Child(targets.gameObject, "AiTarget");
+        targets.lockedTarget = Child(targets.gameObject, "LockedTarget");
+        targets.lockedPlayer = Child(targets.gameObject, "LockedPlayer");
+        targets.lockedPlayer.AddComponent<Renderer>().material = new Material(Shader.Find("Decal"));
+        targets.aiTarget.active = targets.lockedTarget.active = targets.lockedPlayer.active = false;
 
         Ship ship = root.AddComponent<Ship>();
         ship.shipViewer = viewer.transform;

@@ -164,4 +164,46 @@ public class RaceTests
         Assert.Equal(new Vector3(1f, 1f, 0f), lapIcon.position);
         Assert.Equal(TextAnchor.LowerRight, GameHost.Find(Hud + "/LAP_ANIMATION/LAP_TEXT").guiText.anchor);
     }
+
+    [Fact]
+    public void SignByTheTrackTurnsTowardTheCamera()
+    {
+        Game.RunWith(Prefs(1), "track01");
+        Started();
+        Transform sign = GameHost.Find("Sign").transform, cam = CameraControl.mainCamera.transform;
+        Game.Then("tilt 0 -1 -1", "seconds 1");
+        Assert.True(Vector3.Angle(sign.forward, cam.position - sign.position) < 1f);
+    }
+
+    [Fact]
+    public void PlayerLockMarkerShowsThenFadesAndAiMarkersStayOff()
+    {
+        Game.RunWith(Prefs(1), "track01");
+        Started();
+        TargetShip targets = Player.GetComponentInChildren<TargetShip>();
+        targets.showPlayerAimed(true);
+        targets.showAi(true);
+        Game.Then("seconds 0.5");
+        float alpha = targets.lockedPlayer.renderer.material.GetFloat("_alpha");
+        Assert.True(targets.lockedPlayer.active && alpha > 0.2f && alpha < 0.8f, "alpha " + alpha);
+        Assert.False(targets.aiTarget.active);
+    }
+
+    [Fact]
+    public void OnAPcTheMouseJoystickSteersTheShip()
+    {
+        Environment.SetEnvironmentVariable("PLATFORM", "WindowsPlayer");
+        try
+        {
+            Game.RunWith(Prefs(0), "track01");
+            Started();
+            // With the inherited touch loop off, only JoystickPC's Update reads the mouse; the
+            // "keyboard" scheme's zone is the bottom-right quarter.
+            Player.MoveAttr.joystick.CanBeUsed = false;
+            Game.Then("frames 1", "touch 900 200 180 950 200", "seconds 3");
+            Assert.IsType<JoystickPC>(Player.MoveAttr.joystick);
+            Assert.True(Player.LapAttr.CurrentWaypoint >= 4, "waypoint " + Player.LapAttr.CurrentWaypoint);
+        }
+        finally { Environment.SetEnvironmentVariable("PLATFORM", null); }
+    }
 }
