@@ -94,17 +94,9 @@ public static partial class Scenes
         return new Vector3(TrackRadius * Mathf.Sin(r), y, TrackRadius * Mathf.Cos(r));
     }
 
-    private static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
+    private static GameObject Child(GameObject parent, string name) { return Node(parent.transform, name); }
 
-    private static T Child<T>(GameObject parent, string name) where T : Component
-    {
-        return Child(parent, name).AddComponent<T>();
-    }
+    private static T Child<T>(GameObject parent, string name) where T : Component { return Add<T>(parent.transform, name); }
 
     /// <summary>A ship: the Ship, its attributes and the children they look up.</summary>
     private static GameObject ShipPrefab(string name)
@@ -316,14 +308,9 @@ public static partial class Scenes
         return director;
     }
 
-    private static MyButtonNGUI NButton(GameObject parent, string name)
-    {
-        GameObject go = Child(parent, name);
-        go.AddComponent<UISprite>();
-        return go.AddComponent<MyButtonNGUI>();
-    }
+    private static MyButtonNGUI NButton(GameObject parent, string name) { return NguiButton(parent.transform, name); }
 
-    private static UILabel Label(GameObject parent, string name) { return Child<UILabel>(parent, name); }
+    private static UILabel Label(GameObject parent, string name) { return NguiLabel(parent.transform, name); }
 
     /// <summary>The pause menu with its settings panel and the leave-race popup.</summary>
     private static GameObject QuickMenuPrefab()

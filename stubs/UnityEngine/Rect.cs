@@ -23,31 +23,6 @@ namespace UnityEngine
         public float width { get { return m_width; } set { m_width = value; } }
         public float height { get { return m_height; } set { m_height = value; } }
 
-        /// <summary>Left edge; setting it moves that edge only, keeping xMax.</summary>
-        public float xMin
-        {
-            get { return m_x; }
-            set { float right = xMax; m_x = value; m_width = right - value; }
-        }
-
-        public float xMax
-        {
-            get { return m_x + m_width; }
-            set { m_width = value - m_x; }
-        }
-
-        public float yMin
-        {
-            get { return m_y; }
-            set { float bottom = yMax; m_y = value; m_height = bottom - value; }
-        }
-
-        public float yMax
-        {
-            get { return m_y + m_height; }
-            set { m_height = value - m_y; }
-        }
-
         /// <summary>The middle point; setting it moves the rect and keeps its size.</summary>
         public Vector2 center
         {
@@ -58,7 +33,7 @@ namespace UnityEngine
         /// <summary>True when the point lies inside; the min edges count as inside, the max edges do not.</summary>
         public bool Contains(Vector2 point)
         {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+            return point.x >= m_x && point.x < m_x + m_width && point.y >= m_y && point.y < m_y + m_height;
         }
 
         public bool Contains(Vector3 point)
