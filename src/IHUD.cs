@@ -13,6 +13,7 @@ public interface IHUD
 	void setPoints(int points);
 	void setCurrentLap(int lap);
 	void setMaxLap(int lap);
+	void setTime(float time);
 	void setBestLapTime(float time);
 	void setPlace(int place);
 	void setRacersCount(int racers);

@@ -44,6 +44,8 @@ public class WaypointTrigger : MonoBehaviour
 			foreach (float t in lap.LapTimes)
 				lapTime -= t;
 			lap.LapTimes.Add(lapTime);
+			if (ship.HUD != null)
+				ship.HUD.setTime(lapTime);
 			if (lap.LapTimes.Count == 1 || lapTime < lap.LapTimes[lap.BestLapTime])
 				lap.BestLapTime = lap.LapTimes.Count - 1;
 

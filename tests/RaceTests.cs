@@ -126,6 +126,10 @@ public class RaceTests
         Assert.Equal("2/2", Text(Hud + "/LAP_ANIMATION/LAP_TEXT"));
         Assert.True(hud.finalLap.enabled);
         Assert.Equal(Player.LapAttr.LapTimes[0], hud.getBestLapTime());
+        TimeSpan lap = TimeSpan.FromSeconds(Player.LapAttr.LapTimes[0]); // the finished lap's time box, and the lap clock restarts
+        Assert.Equal(string.Format("{0:D2}:{1:D2}:{2:D2}", lap.Minutes, lap.Seconds, lap.Milliseconds / 10), Text(Hud + "/TIME_ANIMATION/TIME_TEXT"));
+        Assert.True(GameHost.Find(Hud + "/TIME_ANIMATION/TIME_TEXT").guiText.enabled);
+        Assert.Equal(Player.LapAttr.LapTimes[0], hud.getTotalTime());
         Assert.True(hud.getSpeedPercent() > 0.5f && hud.getEnergyPercent() > 0f);
         Assert.Equal(Player.LapAttr.getPlace() + "/4", Text(Hud + "/TIME_ANIMATION/PLACE_TEXT"));
     }
