@@ -124,6 +124,7 @@ public class AiMovementAttribute : AutoMoveAttribute, IDiffSwitchable{
     protected IEnumerator calculateSpeed()
     {
         ship.maxSpeed *= (1f + startSpeedMultiplier);
+        ship.destinationMaxSpeed = ship.maxSpeed;
 
         yield return new WaitForSeconds(startRunTime);
 
@@ -149,6 +150,7 @@ public class AiMovementAttribute : AutoMoveAttribute, IDiffSwitchable{
                 {
                     ship.maxSpeed = playerShip.maxSpeed * (1f - decreaseSpeedMultiplier * (float)enemyPlace);
                 }
+                ship.destinationMaxSpeed = ship.maxSpeed;
             }
 
             yield return new WaitForSeconds(2f);

@@ -25,7 +25,10 @@ public class CombatTests
     public void RivalsKeepTheirGunsTakeTheDifficultyAndLapToTheFinish()
     {
         Race();
-        Game.Then("seconds 40");
+        Game.Then("seconds 8");
+        foreach (IShip rival in Rivals()) // the speed the start boost and the difficulty set is the one driven on
+            Assert.Equal(rival.maxSpeed, rival.destinationMaxSpeed);
+        Game.Then("seconds 32");
 
         Assert.Equal(3, Rivals().Length);
         foreach (IShip rival in Rivals())
@@ -44,7 +47,8 @@ public class CombatTests
         for (int i = 0; i < 14 && destroyed == null; i++)
         {
             Game.Then(i == 2 ? Autopilot : "", Gun); // the autopilot follows the rivals round the track
-            destroyed = Rivals().FirstOrDefault(r => r.EnergyAttr.getCurrentEnergy() == 0);
+            if (global::Race.Instance.Player.PointsAttr.getBonusPoints() > 0) // a rival's gun may destroy one first
+                destroyed = Rivals().FirstOrDefault(r => r.EnergyAttr.getCurrentEnergy() == 0);
         }
 
         Assert.NotNull(destroyed);
