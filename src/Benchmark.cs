@@ -50,6 +50,7 @@ public class Benchmark : MonoBehaviour, IStartable {
             Debug.Log("ONLY " + SystemInfo.systemMemorySize + " RAM");
             text.text = "quality set to low";
             setQualityevel(0);
+            enabled = false;
             return;
         }
         
