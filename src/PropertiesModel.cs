@@ -82,6 +82,7 @@ public class PropertiesModel {
 		// Missing keys read as 0, so toggles without a stored value load as false, overriding the
 		// field initialisers.
 		mode3d = PlayerPrefs.GetInt("3D MODE") == 1 ? true : false ;
+		CameraControl.mode = mode3d ? CameraMode.SBS3D_VP : CameraMode.Default;
 		equalizer = PlayerPrefs.GetInt("EQUALIZER") == 1 ? true : false ;
 		isSoundOn = PlayerPrefs.GetInt("isSoundOn") == 1 ? true : false ;
 		if(MusicManager.Instance){

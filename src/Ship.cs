@@ -639,6 +639,15 @@ public class Ship : IShip
 		}
 	}
 	
+	//Spawning the scratch particle at the contact point.
+	public override void createSparkles(Vector3 point)
+	{
+		if (ParticlesManager.Instance)
+		{
+			ParticlesManager.Instance.SpawnScratchParticle(point, this.transform.rotation, this.transform);
+		}
+	}
+
 	//Coroutine which corrects the ship postion when running in race quest(not free practice).
 	private IEnumerator autoCorrectCoroutine()
 	{
