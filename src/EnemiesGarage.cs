@@ -62,6 +62,7 @@ public class EnemiesGarage : APanelGarage
 					}
 					
 						m.IsUsed = !m.IsUsed;
+						MenuModel.Instance.ships.enemiesChosen = true;
 				}else{
 					view.shipButton.GetComponent<UIButton>().defaultColor = Color.gray;	
 				}

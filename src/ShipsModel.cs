@@ -6,6 +6,9 @@ public class ShipsModel
 {
 	public List<ShipModel> ships = new List<ShipModel>();
 
+	// Set once the player changes a rival in EnemiesGarage; until then default rivals are picked.
+	public bool enemiesChosen;
+
 	protected int shipIndex;
 
 	public void init()

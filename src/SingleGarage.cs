@@ -35,8 +35,8 @@ public class SingleGarage : APanelGarage {
 				}
 			}
 			
-			// Picks default rivals only while none is chosen, so the choice made in EnemiesGarage holds.
-			if (!MenuModel.Instance.ships.ships.Exists(s => s.IsUsed)) MenuModel.Instance.ships.selectEnemies(4);
+			// Picks default rivals until the player changes one in EnemiesGarage; that choice then holds.
+			if (!MenuModel.Instance.ships.enemiesChosen) MenuModel.Instance.ships.selectEnemies(4);
 			
 			foreach(var v in this.subviews) { 
 				v.setStars();

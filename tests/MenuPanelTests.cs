@@ -65,6 +65,7 @@ public class MenuPanelTests
         Assert.Equal(0, MenuModel.Instance.career.Money);
         Game.Then("click Garage/ShipGarage/Back", "click Garage/Start", "seconds 4");
         Assert.True(Race.Instance.Player.NitroAttr.isEnabled());
+        Assert.Equal(4, Race.Instance.ShipsList.Count); // no rival chosen: FALCON, HORNET and RAPTOR race VIPER
     }
 
     [Fact]
@@ -90,6 +91,8 @@ public class MenuPanelTests
         var race = new SingleRace();
         race.init();
         Assert.Equal(3, race.RivalsCount);
+        Game.Then("click Garage/SingleRace/Rivals", "click Garage/Rivals/Ships/HORNET", "click Garage/Rivals/Ships/RAPTOR", "click Garage/Rivals/Back");
+        Assert.DoesNotContain(MenuModel.Instance.ships.ships, s => s.IsUsed); // an empty choice holds too
     }
 
     [Fact]
@@ -100,7 +103,9 @@ public class MenuPanelTests
             "slide Garage/Options/MusicVolume 0.25", "slide Garage/Options/Sensitivity 0.8", "click Garage/Options/MusicOn",
             "click Garage/Options/Mode3D", "click Garage/Options/Controls_keyboard", "click Garage/Options/Quality0", "click Garage/Options/UnlockAll", "quit");
         Assert.Equal(0f, MusicManager.Instance.getMusicSource().volume);
+        CameraControl.mode = CameraMode.Default; // as in a new process
         Game.RunWith(prefs, "Preloader", "frames 3", "click Garage/MainMenu/Options");
+        Assert.Equal(CameraMode.SBS3D_VP, CameraControl.mode); // the race will use the eye camera pair
         PropertiesModel p = MenuModel.Instance.properties;
         Assert.Equal(0.25f, p.MusicVolume);
         Assert.False(p.IsMusicOn);
