@@ -58,8 +58,6 @@ public class CareerPanelGarage : APanelGarage, IExecution
 		// -1 matches no case in MainGarage's switch, so returning to the main menu opens no
 		// sub-panel by itself.
 		MenuModel.Instance.MenuMode = -1;
-		// calculateCareerPercents is scaled by 100 with one decimal, e.g. 0.4567 shows as "45.7%".
-		career.text = string.Format("{0:0.0}%", MenuModel.Instance.calculateCareerPercents() * 100f);
 		
 		// Recorded so the garage toggle in MenuGarage can return to this panel.
 		MenuGarage.lastPanel = this;
@@ -161,6 +159,8 @@ public class CareerPanelGarage : APanelGarage, IExecution
 			
 			
 		}
+		// calculateCareerPercents is scaled by 100 with one decimal, e.g. 0.4567 shows as "45.7%".
+		career.text = string.Format("{0:0.0}%", MenuModel.Instance.calculateCareerPercents() * 100f);
 		mainController.sumUp.SetActiveRecursively(true);
     }
 

@@ -124,6 +124,7 @@ public class CareerTests
         Assert.Equal(1, PlayerPrefs.GetInt("covoxSTARS"));
         Assert.Equal(1, PlayerPrefs.GetInt("HORNETUNLOCKED"));
         Assert.Equal(1, PlayerPrefs.GetInt("igitionCUPUNLOCKED"));
+        Assert.Equal(string.Format("{0:0.0}%", MenuModel.Instance.calculateCareerPercents() * 100f), Text("Garage/covox/Percent")); // as after the award
         Assert.Equal(0, PlayerPrefs.GetInt("CAREERSTARTED") + PlayerPrefs.GetInt("CUPRACEINDEX") + PlayerPrefs.GetInt("PLAYERPOINTS"));
         Assert.Equal("NEW SHIP UNLOCKED!", Text("Garage/Notice/Text"));
         Game.Then("click Garage/Notice/Yes", "frames 4");
