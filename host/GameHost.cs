@@ -115,6 +115,7 @@ public static class GameHost
             case "scene": Out.WriteLine(Engine.LoadedLevel); break;
             case "quit":
                 Application.Quit();
+                Engine.Quit();
                 return false;
             default:
                 Out.WriteLine("unknown command: " + w[0]);
@@ -176,6 +177,7 @@ public static class GameHost
                 Out.WriteLine("error: " + ex.Message);
             }
         }
+        Engine.Quit();
         Network.Shutdown();
         return 0;
     }

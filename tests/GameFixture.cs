@@ -19,6 +19,7 @@ public static class Game
 
     public static string RunWith(string prefsFile, string scene, params string[] commands)
     {
+        Then("quit"); // the last run quits as a player's does, storing into its own PlayerPrefs file
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
         var output = new StringWriter();
         GameHost.Out = output;

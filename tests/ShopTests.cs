@@ -72,6 +72,16 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheRateMeCountdownCarriesOverAQuit()
+    {
+        string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+        Game.RunWith(prefs, "garageHD", "frames 2", "click Garage/Popup/No", "seconds 4", "quit");
+        Assert.InRange(PlayerPrefs.GetFloat("RateMePushT"), 25f, 40f);
+        Game.RunWith(prefs, "garageHD", "seconds 5");
+        Assert.Equal("DO YOU LIKE THE GAME? RATE IT!", Popup());
+    }
+
+    [Fact]
     public void NewNewsTextIsHighlightedUntilTheNewsButtonSavesIt()
     {
         string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");

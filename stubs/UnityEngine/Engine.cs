@@ -357,7 +357,18 @@ namespace UnityEngine
             TickCoroutines(new WaitForEndOfFrame());
             RunDestroys();
             Input.EndFrame();
-            if (pendingLevel != null) LoadLevelNow(pendingLevel);
+            if (QuitRequested) Quit();
+            else if (pendingLevel != null) LoadLevelNow(pendingLevel);
+        }
+
+        /// <summary>Ends the game as Unity does at the end of the frame Application.Quit was called
+        /// in: OnApplicationQuit, then OnDisable and OnDestroy to every object still alive.</summary>
+        public static void Quit()
+        {
+            QuitRequested = true;
+            Broadcast("OnApplicationQuit");
+            foreach (GameObject go in SceneObjects)
+                if (go.transform.parent == null) DestroyNow(go);
         }
 
         private static void RunStarts()

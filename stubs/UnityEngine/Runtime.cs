@@ -61,11 +61,11 @@ namespace UnityEngine
 
         public static void OpenURL(string url) { System.Console.WriteLine("OpenURL: " + url); }
 
+        /// <summary>The game ends at the end of this frame (Engine.Quit).</summary>
         public static void Quit()
         {
             if (Engine.QuitRequested) return;
             Engine.QuitRequested = true;
-            Engine.Broadcast("OnApplicationQuit");
             System.Console.WriteLine("Application.Quit");
         }
     }
