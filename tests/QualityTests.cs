@@ -24,7 +24,7 @@ public class QualityTests
     [Fact]
     public void BenchmarkRacesAiShipsMeasuresTheFrameRateStoresTheLevelAndContinues()
     {
-        Engine.FrameTime = 1f / 60f;
+        Environment.SetEnvironmentVariable("FRAME_RATE", "60");
         try
         {
             string output = Game.Run("Benchmark", "seconds 21");
@@ -36,7 +36,7 @@ public class QualityTests
             Assert.Equal(1, PlayerPrefs.GetInt("QualityLevel"));
             Assert.Contains("PRELOADER", Game.Then("touch 640 400 1"));
         }
-        finally { Engine.FrameTime = 1f / 30f; }
+        finally { Environment.SetEnvironmentVariable("FRAME_RATE", null); }
     }
 
     [Fact]

@@ -5,6 +5,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 
@@ -28,7 +29,7 @@ namespace UnityEngine
         /// <summary>Builds the named scene; false when there is no such scene. Set by the host.</summary>
         public static Func<string, bool> SceneBuilder;
 
-        /// <summary>Real seconds one frame stands for.</summary>
+        /// <summary>Real seconds one frame stands for: one over the device's frame rate (the FRAME_RATE setting, read on Reset).</summary>
         public static float FrameTime = 1f / 30f;
 
         public static int Frame { get; private set; }
@@ -409,6 +410,7 @@ namespace UnityEngine
             resources.Clear();
             pendingLevel = null;
             fixedAccumulator = 0f;
+            FrameTime = 1f / float.Parse(Setting("FRAME_RATE", "30"), CultureInfo.InvariantCulture);
             Frame = 0;
             QuitRequested = false;
             LoadedLevel = "";
