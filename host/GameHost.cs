@@ -113,6 +113,10 @@ public static class GameHost
                 foreach (string s in PlayerPrefs.Dump()) Out.WriteLine(s);
                 break;
             case "scene": Out.WriteLine(Engine.LoadedLevel); break;
+            case "focus":
+                Engine.Broadcast("OnApplicationFocus", w[1] == "1");
+                Frames(1);
+                break;
             case "quit":
                 Application.Quit();
                 Engine.Quit();

@@ -22,8 +22,7 @@ public class QuickMenuTests
         Assert.True(GameHost.Find("HUD(Clone)").active);
         Game.Then("key Escape");
         Assert.True(Paused());
-        Game.Then("click " + Q + "Resume");
-        Engine.Broadcast("OnApplicationFocus", false);
+        Game.Then("click " + Q + "Resume", "focus 0");
         Assert.True(Paused());
     }
 
