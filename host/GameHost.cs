@@ -141,7 +141,8 @@ public static class GameHost
         Frames(n);
     }
 
-    /// <summary>Prints the active flags and the texts, sprites, sliders and checkboxes under the path.</summary>
+    /// <summary>Prints each object under the path on a line: its active flag, what its components
+    /// show or play, the disabled behaviours (off) and its world position.</summary>
     public static void Show(string path)
     {
         GameObject go = Find(path);
@@ -154,16 +155,44 @@ public static class GameHost
         var parts = new List<string> { path, t.gameObject.active ? "active" : "inactive" };
         foreach (Component c in t.gameObject.GetComponents<Component>())
         {
-            if (c is UILabel l) parts.Add("text=\"" + l.text + "\"");
-            else if (c is UISprite s) parts.Add("sprite=" + s.spriteName);
-            else if (c is UISlider sl) parts.Add("slider=" + sl.sliderValue.ToString(CultureInfo.InvariantCulture));
-            else if (c is UICheckbox cb) parts.Add("checked=" + cb.isChecked);
-            else if (c is GUIText gt) parts.Add("guiText=\"" + gt.text + "\"" + (gt.enabled ? "" : " (off)"));
-            else if (c is GUITexture gx && !gx.enabled) parts.Add("guiTexture off");
+            string shown = Shown(c);
+            if (c is Behaviour b && !b.enabled) parts.Add((shown ?? c.GetType().Name) + " (off)");
+            else if (shown != null) parts.Add(shown);
         }
+        parts.Add("at " + N(t.position.x, t.position.y, t.position.z));
         Out.WriteLine(new string(' ', depth * 2) + string.Join(" ", parts));
         for (int i = 0; i < t.childCount; i++)
             Show(t.GetChild(i), path + "/" + t.GetChild(i).name, depth + 1);
+    }
+
+    /// <summary>What a component shows or plays; null for one that shows nothing.</summary>
+    private static string Shown(Component c)
+    {
+        if (c is UILabel l) return "text=\"" + l.text + "\"";
+        if (c is UISprite s) return "sprite=" + s.spriteName;
+        if (c is UISlider sl) return "slider=" + sl.sliderValue.ToString(CultureInfo.InvariantCulture);
+        if (c is UICheckbox cb) return "checked=" + cb.isChecked;
+        if (c is UITweener) return "tween";
+        if (c is GUIText gt) return "guiText=\"" + gt.text + "\"";
+        if (c is GUITexture gx) return "guiTexture=" + gx.texture?.name + " inset=" + N(gx.pixelInset.x, gx.pixelInset.y, gx.pixelInset.width, gx.pixelInset.height);
+        if (c is Camera cam) return "camera fov=" + N(cam.fieldOfView) + " far=" + N(cam.farClipPlane);
+        if (c is AudioSource a) return "audio=" + a.clip?.name + " volume=" + N(a.volume) + (a.mute ? " muted" : "") + (a.isPlaying ? " playing" : "");
+        if (c is Renderer r) return "renderer" + (r.enabled ? "" : " (off)") + string.Concat(r.sharedMaterials.Where(m => m != null).Select(Shown));
+        return null;
+    }
+
+    private static string Shown(Material m)
+    {
+        Color c = m.color;
+        return " [shader=\"" + m.shader?.name + "\" lod=" + m.shader?.maximumLOD + " texture=" + m.mainTexture?.name
+            + " color=" + N(c.r, c.g, c.b, c.a) + string.Concat(m.Floats.Select(f => " " + f.Key + "=" + N(f.Value))) + "]";
+    }
+
+    /// <summary>Numbers rounded to two decimals (no -0); several as (a,b,c).</summary>
+    private static string N(params float[] v)
+    {
+        string s = string.Join(",", v.Select(x => (Math.Round(x, 2) + 0.0).ToString(CultureInfo.InvariantCulture)));
+        return v.Length == 1 ? s : "(" + s + ")";
     }
 
     public static int Main(string[] args)

@@ -180,6 +180,9 @@ namespace UnityEngine
             return floats.TryGetValue(propertyName, out f) ? f : 0f;
         }
 
+        /// <summary>The float properties set so far, for the host's `show`.</summary>
+        internal IEnumerable<KeyValuePair<string, float>> Floats { get { return floats; } }
+
         public void SetTexture(string propertyName, Texture texture)
         {
             textures[propertyName] = texture;
