@@ -252,7 +252,11 @@ public static partial class Scenes
         options.guiTexture.pixelInset = new Rect(Screen.width - 100f, Screen.height - 100f, 100f, 100f);
         view.finalLap = finalLap.AddComponent<GUITexture>();
         view.flashBars = new[] { new Texture2D(1, 1), new Texture2D(1, 1) };
-        view.speedBar = view.energyBar = new Texture2D(1, 1);
+        // The speed and energy bars: 300x20 each, left and right of the screen's middle, 40 px from the top.
+        view.speedBar = new Texture2D(1, 1) { name = "speedBar" };
+        view.energyBar = new Texture2D(1, 1) { name = "energyBar" };
+        view.speedPixelInset = new Rect(-320f, -60f, 300f, 20f);
+        view.energyPixelInset = new Rect(20f, -60f, 300f, 20f);
         // The "take" icons shown on a kill; Bullet.takeIndexIcon picks [3].
         view.icons = new[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
         return view;

@@ -1,13 +1,16 @@
 // Stand-in for Unity: the immediate-mode GUI (GUI, GUILayout, Event). Nothing is drawn: each OnGUI
-// pass keeps what was drawn as text for the host's `show gui`, and a button returns true on the
-// pass after the host pressed its caption.
+// pass keeps what was drawn as text for the host's `show gui` (textures with the screen rect they
+// cover: moved by the groups they are in and cut to them, as Unity draws them), and a button
+// returns true on the pass after the host pressed its caption.
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace UnityEngine
 {
     public class GUI
     {
         private static List<string> drawing = new List<string>();
+        private static readonly Stack<Rect> groups = new Stack<Rect>();
         private static string lastBox = "";
         private static string pressCaption;
         private static string pressAfter;
@@ -37,6 +40,7 @@ namespace UnityEngine
         internal static void BeginPass()
         {
             drawing = new List<string>();
+            groups.Clear();
             lastBox = "";
             Event.current = new Event { type = EventType.Repaint };
         }
@@ -73,10 +77,27 @@ namespace UnityEngine
         public static bool Button(Rect position, string text) { return Clicked(text); }
         public static void Label(Rect position, string text) { RecordText("label", text); }
         public static void Box(Rect position, string text) { RecordText("box", text); }
-        public static void DrawTexture(Rect position, Texture image) { }
-        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
-        public static void BeginGroup(Rect position) { }
-        public static void EndGroup() { }
+
+        /// <summary>A rect given in the current group, on the screen: moved by the group and cut to it.</summary>
+        private static Rect OnScreen(Rect r)
+        {
+            if (groups.Count == 0) return r;
+            Rect g = groups.Peek();
+            float x = Mathf.Max(g.x, g.x + r.x), y = Mathf.Max(g.y, g.y + r.y);
+            float xMax = Mathf.Min(g.x + g.width, g.x + r.x + r.width), yMax = Mathf.Min(g.y + g.height, g.y + r.y + r.height);
+            return new Rect(x, y, Mathf.Max(0f, xMax - x), Mathf.Max(0f, yMax - y));
+        }
+
+        public static void DrawTexture(Rect position, Texture image)
+        {
+            Rect r = OnScreen(position);
+            Record(string.Format(CultureInfo.InvariantCulture, "texture {0} at ({1:0.#},{2:0.#}) size {3:0.#}x{4:0.#}",
+                image ? image.name : "", r.x, r.y, r.width, r.height));
+        }
+
+        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { DrawTexture(position, image); }
+        public static void BeginGroup(Rect position) { groups.Push(OnScreen(position)); }
+        public static void EndGroup() { groups.Pop(); }
     }
 
     public sealed class GUILayoutOption { }
