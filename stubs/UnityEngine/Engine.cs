@@ -5,6 +5,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 
@@ -28,7 +29,7 @@ namespace UnityEngine
         /// <summary>Builds the named scene; false when there is no such scene. Set by the host.</summary>
         public static Func<string, bool> SceneBuilder;
 
-        /// <summary>Real seconds one frame stands for.</summary>
+        /// <summary>Real seconds one frame stands for: one over the device's frame rate (the FRAME_RATE setting, read on Reset).</summary>
         public static float FrameTime = 1f / 30f;
 
         public static int Frame { get; private set; }
@@ -357,7 +358,18 @@ namespace UnityEngine
             TickCoroutines(new WaitForEndOfFrame());
             RunDestroys();
             Input.EndFrame();
-            if (pendingLevel != null) LoadLevelNow(pendingLevel);
+            if (QuitRequested) Quit();
+            else if (pendingLevel != null) LoadLevelNow(pendingLevel);
+        }
+
+        /// <summary>Ends the game as Unity does at the end of the frame Application.Quit was called
+        /// in: OnApplicationQuit, then OnDisable and OnDestroy to every object still alive.</summary>
+        public static void Quit()
+        {
+            QuitRequested = true;
+            Broadcast("OnApplicationQuit");
+            foreach (GameObject go in SceneObjects)
+                if (go.transform.parent == null) DestroyNow(go);
         }
 
         private static void RunStarts()
@@ -398,6 +410,7 @@ namespace UnityEngine
             resources.Clear();
             pendingLevel = null;
             fixedAccumulator = 0f;
+            FrameTime = 1f / float.Parse(Setting("FRAME_RATE", "30"), CultureInfo.InvariantCulture);
             Frame = 0;
             QuitRequested = false;
             LoadedLevel = "";
