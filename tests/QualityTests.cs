@@ -43,15 +43,16 @@ public class QualityTests
     public void BelowTheRamLimitBenchmarkSetsLowAtOnceWithoutShips()
     {
         Environment.SetEnvironmentVariable("SYSTEM_MEMORY_MB", "256");
+        Environment.SetEnvironmentVariable("FRAME_RATE", "60"); // fast enough for medium, were it measured
         try
         {
-            string output = Game.RunWith(Prefs("int\tQualityLevel\t2\n"), "Benchmark", "frames 2");
+            string output = Game.RunWith(Prefs("int\tQualityLevel\t2\n"), "Benchmark", "seconds 21");
             Assert.Contains("ONLY 256 RAM", output);
             Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(Ship)));
             Assert.Equal("quality set to low", GameHost.Find("Benchmark/Text").guiText.text);
             Assert.Equal(0, PlayerPrefs.GetInt("QualityLevel"));
         }
-        finally { Environment.SetEnvironmentVariable("SYSTEM_MEMORY_MB", null); }
+        finally { Environment.SetEnvironmentVariable("SYSTEM_MEMORY_MB", null); Environment.SetEnvironmentVariable("FRAME_RATE", null); }
     }
 
     [Theory]
