@@ -4,9 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// A track scene (each TrackModel's trackLoadName): a flat ground, a circle of waypoints run
-/// clockwise from the start line (the first waypoint), the race with its spawn points and ship
-/// prefabs, the managers, the main camera, and the HUD, quick menu and results screens that
-/// ResolutionManager instantiates.
+/// clockwise from the start line (the first waypoint) between two walls, the race with its spawn
+/// points and ship prefabs, the managers, the main camera, and the HUD, quick menu and results
+/// screens that ResolutionManager instantiates.
 /// </summary>
 public static partial class Scenes
 {
@@ -62,6 +62,18 @@ public static partial class Scenes
             w.AddComponent<WaypointTrigger>();
         }
 
+        // Walls tagged "Track" along both edges of the circuit, 15 either side of the circle.
+        GameObject walls = new GameObject("Walls");
+        foreach (float radius in new[] { TrackRadius - 15f, TrackRadius + 15f })
+            for (int i = 0; i < 36; i++)
+            {
+                GameObject wall = Child(walls, "Wall");
+                wall.tag = "Track";
+                wall.transform.position = OnCircle(10f * i, 0f) * (radius / TrackRadius) + Vector3.up * 3f;
+                wall.transform.rotation = Quaternion.Euler(0f, 10f * i, 0f);
+                wall.AddComponent<BoxCollider>().size = new Vector3(radius * 0.18f, 6f, 1f);
+            }
+
         new GameObject("Ships");
         GameObject raceObject = new GameObject("Race");
         raceObject.AddComponent<AudioSource>();
@@ -110,6 +122,10 @@ public static partial class Scenes
         GameObject viewer = Child(root, "Viewer");
         GameObject anim = Child(Child(viewer, "modificator"), "animation");
         Child(anim, "Model").AddComponent<Renderer>();
+        // The hover and wall-bounce clips Ship cross-fades (blank, a second long).
+        Animation clips = anim.AddComponent<Animation>();
+        foreach (string c in new[] { "high_hover", "low_hover", "low_down", "left_bounce01", "left_bounce02", "right_bounce01", "right_bounce02", "flickering" })
+            clips.AddClip(Cut(c, 1f), c);
         GameObject engine = Child(anim, "Engine");
         Child<ParticleSystem>(engine, "Nitro");
         GameObject trails = Child(engine, "SpeedUp");
@@ -127,7 +143,7 @@ public static partial class Scenes
         for (int i = 0; i < 3; i++)
             particles.ParticleSetup.Add(new ParticleData { MinSize = i, MaxSize = i + 1, LengthScale = i });
         GameObject cannon = Child(viewer, "Cannon");
-        cannon.transform.localPosition = new Vector3(0f, 0f, 3f);
+        cannon.transform.localPosition = new Vector3(0f, 0.5f, 3f);
         GameObject shot = Child(cannon, "Shot");
         shot.AddComponent<Renderer>();
 
@@ -150,11 +166,16 @@ public static partial class Scenes
 
         Ship ship = root.AddComponent<Ship>();
         ship.shipViewer = viewer.transform;
+        ship.animations = anim.transform;
         ship.cannon = cannon.transform;
         ship.particles = particles;
         ship.shot = shot.AddComponent<ShotEffect>();
         ship.rotation = 90f;
         ship.destroyDistance = 150f;
+        // Strong enough to hold the ship up against gravity (about 1.3 above the ground).
+        ship.heightForceMultiplier = 40f;
+        // Auto-correct looks as far ahead as this small circuit allows.
+        ship.correctionDistance = 40f;
 
         root.AddComponent<LapAttribute>();
         var energy = root.AddComponent<EnergyAttribute>();
@@ -215,7 +236,8 @@ public static partial class Scenes
             ScreenButton(slot3, "GUN_BUTTON", 400f, true);
             ScreenButton(slot3, "ROCKETS_BUTTON", 400f, true);
             Child<GUIText>(slot3, "AMMO_TEXT");
-            ScreenButton(Child(hud, "BREAK" + suffix), "BREAK_BUTTON", 600f, false);
+            // A held brake brakes while held (canDrag keeps it pressed).
+            ScreenButton(Child(hud, "BREAK" + suffix), "BREAK_BUTTON", 600f, true);
         }
         // Steering buttons: the bottom corners, or the middle of the screen for "buttonssides".
         GameObject steering = Child(hud, "STEERING_ARROWS");

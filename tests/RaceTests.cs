@@ -41,6 +41,13 @@ public class RaceTests
 
     private static string Text(string path) { return GameHost.Find(path).guiText.text; }
 
+    /// <summary>The player's distance from the circuit's centre.</summary>
+    private static float Radius()
+    {
+        Vector3 p = ((Component)Player).transform.position;
+        return new Vector2(p.x, p.z).magnitude;
+    }
+
     [Fact]
     public void RaceTimeCheckerOrdersFinishersByTotalThenLapThenDistance()
     {
@@ -97,9 +104,15 @@ public class RaceTests
     {
         Game.RunWith(Prefs(controls), "track01");
         Started();
-        Game.Then(input, "seconds 3");
-        // Straight ahead the ship leaves the circle after the first waypoint.
-        Assert.True(Player.LapAttr.CurrentWaypoint >= 4, "waypoint " + Player.LapAttr.CurrentWaypoint);
+        Game.Then(input);
+        float nearest = Radius();
+        for (int i = 0; i < 60; i++)
+        {
+            GameHost.Frames(1);
+            nearest = Math.Min(nearest, Radius());
+        }
+        // Left alone, the ship keeps to the outer wall; steered right, it reaches the inner one.
+        Assert.True(nearest < Scenes.TrackRadius - 5f, "radius " + nearest);
     }
 
     [Fact]
@@ -109,7 +122,31 @@ public class RaceTests
         Game.RunWith(Prefs(0), "track01");
         Started();
         Game.Then("touch 500 300 90 600 300", "seconds 1");
-        Assert.True(Player.LapAttr.CurrentWaypoint <= 1);
+        Assert.True(Radius() > Scenes.TrackRadius, "radius " + Radius());
+    }
+
+    [Fact]
+    public void ShipHoversAndTheWallsTurnItBackOntoTheCircuit()
+    {
+        Game.RunWith(Prefs(0), "track01");
+        Started();
+        Game.Then("seconds 4");
+        // Lying on the ground its centre would be at 0.5; unsteered, the outer wall's auto-correct
+        // and bounces keep it going round.
+        Assert.True(((Component)Player).transform.position.y > 1f);
+        Assert.InRange(Radius(), Scenes.TrackRadius, Scenes.TrackRadius + 15f);
+        Assert.True(Player.LapAttr.CurrentWaypoint >= 5, "waypoint " + Player.LapAttr.CurrentWaypoint);
+    }
+
+    [Fact]
+    public void HeldBrakeBrakesForAsLongAsItIsHeld()
+    {
+        Game.RunWith(Prefs(1), "track01");
+        Started();
+        Game.Then("seconds 1", "touch 700 100 45");
+        Assert.True(Player.rigidbody.velocity.magnitude < Player.minBreakSpeed + 5f, "speed " + Player.rigidbody.velocity.magnitude);
+        Game.Then("seconds 2");
+        Assert.True(Player.rigidbody.velocity.magnitude > 60f);
     }
 
     [Fact]
