@@ -52,7 +52,7 @@ public static partial class Scenes
         {
             m.races.races.Add(new TrackModel { trackLoadName = Tracks[i], trackName = "TRACK " + (i + 1), unlocked = i == 0 });
             m.single.races.Add(new SingleRaceModel.SingleTrack { trackLevelName = Tracks[i] });
-            m.time.races.Add(new TimeRaceModel.TimeTrack { trackLevelName = Tracks[i], laps = 1 });
+            m.time.races.Add(new TimeRaceModel.TimeTrack { trackLevelName = Tracks[i], laps = 3 });
         }
 
         m.career = new CareerModel { modeID = 0 };

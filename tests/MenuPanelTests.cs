@@ -43,7 +43,7 @@ public class MenuPanelTests
         Game.Then("click Garage/MainMenu/Time");
         Assert.Equal("01:05:50", Text("Garage/TimeTrial/BestTime"));
         Assert.Equal("00:00:00", Text("Garage/TimeTrial/BestLap"));
-        Assert.Equal("1", Text("Garage/TimeTrial/Laps"));
+        Assert.Equal("3", Text("Garage/TimeTrial/Laps"));
         Game.Then("click Garage/Start", "frames 3");
         Assert.Equal("track01", Engine.LoadedLevel);
         Assert.Equal(2, MenuModel.Instance.MenuMode);
