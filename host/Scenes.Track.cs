@@ -188,6 +188,12 @@ public static partial class Scenes
         energy.explosionEffect.gameObject.AddComponent<Burst>();
         var weapons = root.AddComponent<WeaponAttribute>();
         weapons.cannon = cannon.transform;
+        // The timed shield after a respawn: shown and heard while it runs.
+        GameObject shield = Child(root, "Shield");
+        AudioSource hum = shield.AddComponent<AudioSource>();
+        hum.clip = Clip("shield", 1f);
+        hum.loop = true;
+        energy.shieldModel = shield.AddComponent<Renderer>();
         GameObject gun = Child(root, "Weapon");
         gun.AddComponent<AudioSource>();
         weapons.currentWeapon = gun.AddComponent<Weapon>();

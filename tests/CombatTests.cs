@@ -101,16 +101,20 @@ public class CombatTests
     }
 
     [Fact]
-    public void TheShieldBlocksDamageForItsTime()
+    public void AfterARespawnTheShieldShowsAndBlocksDamageForItsTime()
     {
         IShip player = Race();
+        Renderer shield = player.EnergyAttr.shieldModel;
         Game.Then("seconds 1");
-        player.EnergyAttr.ShieldLengthTime = 2f;
-        player.EnergyAttr.start();
+        Assert.False(shield.enabled);
+        player.EnergyAttr.setCurrentEnergy(0);
+        Game.Then("seconds 1.5");
 
+        Assert.True(shield.enabled && shield.audio.isPlaying);
         player.EnergyAttr.changeEnergy(-20);
         Assert.Equal(100, player.EnergyAttr.getCurrentEnergy());
-        Game.Then("seconds 2.5");
+        Game.Then("seconds 3");
+        Assert.False(shield.enabled);
         player.EnergyAttr.changeEnergy(-20);
         Assert.Equal(90, player.EnergyAttr.getCurrentEnergy());
     }
