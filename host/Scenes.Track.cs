@@ -340,12 +340,13 @@ public static partial class Scenes
 
     private static UILabel Label(GameObject parent, string name) { return NguiLabel(parent.transform, name); }
 
-    /// <summary>The pause menu with its settings panel and the leave-race popup.</summary>
+    /// <summary>The pause menu: QuickMenu on its settings panel, so its OnEnable runs each time the
+    /// panel shows; Resume and the leave-race popup inside the panel.</summary>
     private static GameObject QuickMenuPrefab()
     {
-        GameObject go = Engine.CreatePrefab("QuickMenu");
-        QuickMenu menu = go.AddComponent<QuickMenu>();
-        GameObject panel = menu.settingsPanel = Child(go, "Settings");
+        GameObject panel = Engine.CreatePrefab("QuickMenu");
+        QuickMenu menu = panel.AddComponent<QuickMenu>();
+        menu.settingsPanel = panel;
         var controls = new List<MyButtonNGUI>();
         foreach (string c in Controls) controls.Add(NButton(panel, c));
         menu.controlls = controls.ToArray();
@@ -357,13 +358,13 @@ public static partial class Scenes
         menu.equalizer = NButton(panel, "Equalizer");
         menu.vibraButton = NButton(panel, "Vibra");
         menu.menuBackButton = NButton(panel, "BackToMenu");
-        menu.resumeButton = NButton(go, "Resume");
-        GameObject popup = Child(go, "Popup");
+        menu.resumeButton = NButton(panel, "Resume");
+        GameObject popup = Child(panel, "Popup");
         menu.popup = popup.AddComponent<PopupDialogQuickMenu>();
         menu.popup.yes = NButton(popup, "Yes");
         menu.popup.no = NButton(popup, "No");
-        menu.popup.text = Label(popup, "Text");
-        return go;
+        menu.popup.text = NguiLabel(popup.transform, "Text", "ARE YOU SURE YOU WANT TO LEAVE THE RACE?");
+        return panel;
     }
 
     private static T Row<T>(GameObject parent, string name) where T : LapView

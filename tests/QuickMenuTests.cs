@@ -10,16 +10,19 @@ public class QuickMenuTests
 
     private static IShip Player { get { return Race.Instance.Player; } }
 
-    private static bool Paused() { return Time.timeScale == 0f && GameHost.Find(Q + "Settings").active; }
+    private static bool Paused() { return Time.timeScale == 0f && GameHost.Find(Q).active; }
 
     [Fact]
     public void OptionsButtonEscapeAndLostFocusPauseAndResumeGoesOn()
     {
         Game.Run("track01", "seconds 6", "touch 1230 750 1");
         Assert.True(Paused());
+        // Only the current scheme's button shows, and Resume only in the menu.
+        Assert.Equal(new[] { "keyboard" }, Array.FindAll(Scenes.Controls, c => GameHost.Find(Q + c).active));
         Game.Then("click " + Q + "Resume");
         Assert.Equal(1f, Time.timeScale);
         Assert.True(GameHost.Find("HUD(Clone)").active);
+        Assert.False(GameHost.Find(Q + "Resume").active);
         Game.Then("key Escape");
         Assert.True(Paused());
         Game.Then("click " + Q + "Resume");
@@ -30,9 +33,9 @@ public class QuickMenuTests
     [Fact]
     public void SettingsGoIntoTheModelThePrefsAndTheRunningRace()
     {
-        Game.Run("track01", "seconds 6", "key Escape", "click " + Q + "Settings/keyboard", "slide " + Q + "Settings/Sensitivity 0.9",
-            "click " + Q + "Settings/Music", "slide " + Q + "Settings/SoundVolume 0.3", "click " + Q + "Settings/Equalizer",
-            "click " + Q + "Settings/Vibra");
+        Game.Run("track01", "seconds 6", "key Escape", "click " + Q + "keyboard", "slide " + Q + "Sensitivity 0.9",
+            "click " + Q + "Music", "slide " + Q + "SoundVolume 0.3", "click " + Q + "Equalizer",
+            "click " + Q + "Vibra");
         var props = MenuModel.Instance.properties;
         Assert.Equal(1, PlayerPrefs.GetInt("CONTROLSINDEX"));
         // The tilt control stores its sensitivity doubled.
@@ -49,11 +52,12 @@ public class QuickMenuTests
     [Fact]
     public void BackToMenuAsksThenReturnsToTheGarageThroughThePreloader()
     {
-        Game.Run("track01", "seconds 6", "key Escape", "click " + Q + "Settings/BackToMenu");
+        Game.Run("track01", "seconds 6", "key Escape", "click " + Q + "BackToMenu");
         Assert.True(GameHost.Find(Q + "Popup").active);
+        Assert.Equal("ARE YOU SURE YOU WANT TO LEAVE THE RACE?", GameHost.Find(Q + "Popup/Text").GetComponent<UILabel>().text);
         Game.Then("click " + Q + "Popup/No");
         Assert.Equal("track01", Engine.LoadedLevel);
-        Game.Then("click " + Q + "Settings/BackToMenu", "click " + Q + "Popup/Yes");
+        Game.Then("click " + Q + "BackToMenu", "click " + Q + "Popup/Yes");
         Assert.Equal("Preloader", Engine.LoadedLevel);
         Game.Then("seconds 2");
         Assert.Equal("garageHD", Engine.LoadedLevel);
@@ -71,7 +75,7 @@ public class QuickMenuTests
         Array.Reverse(queue);
         for (int i = 0; i < queue.Length; i++) queue[i].setPlace(i + 1);
         Assert.Equal("Player", queue[0].ShipRef.name);
-        Game.Then("click " + Q + "Settings/BackToMenu", "click " + Q + "Popup/Yes", "seconds 2");
+        Game.Then("click " + Q + "BackToMenu", "click " + Q + "Popup/Yes", "seconds 2");
         Assert.Equal("garageHD", Engine.LoadedLevel);
         Assert.Equal(10, PlayerPrefs.GetInt("PLAYERPOINTS"));
         Assert.Equal(3, PlayerPrefs.GetInt(queue[3].ShipRef.name + "POINTS"));

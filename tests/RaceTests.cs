@@ -195,7 +195,7 @@ public class RaceTests
         Transform lapIcon = GameHost.Find(Hud + "/LAP_SIDE/LAP_ICON").transform;
         Assert.Equal(Vector3.up, lapIcon.position);
         // Pause, step the scheme twice (keyboard, accelerometr, virtualjoyleft) and resume.
-        Game.Then("key Escape", "click QuickMenu(Clone)/Settings/keyboard", "click QuickMenu(Clone)/Settings/accelerometr",
+        Game.Then("key Escape", "click QuickMenu(Clone)/keyboard", "click QuickMenu(Clone)/accelerometr",
             "click QuickMenu(Clone)/Resume", "frames 1");
         Assert.Equal(2, MenuModel.Instance.properties.ControlsIndex);
         Assert.Equal(new Vector3(1f, 1f, 0f), lapIcon.position);
