@@ -376,12 +376,13 @@ public static partial class Scenes
         return row;
     }
 
-    private static LapPlayerView PlayerRow(GameObject parent)
+    /// <summary>The player's result row; the single race's has its three stars, the career's none.</summary>
+    private static LapPlayerView PlayerRow(GameObject parent, bool stars)
     {
         LapPlayerView row = Row<LapPlayerView>(parent, "Player");
         row.points = Label(row.gameObject, "Points");
         row.totalPoints = Label(row.gameObject, "TotalPoints");
-        row.stars = new[] { Child<UISprite>(row.gameObject, "Star1"), Child<UISprite>(row.gameObject, "Star2"), Child<UISprite>(row.gameObject, "Star3") };
+        row.stars = stars ? new[] { Child<UISprite>(row.gameObject, "Star1"), Child<UISprite>(row.gameObject, "Star2"), Child<UISprite>(row.gameObject, "Star3") } : new UISprite[0];
         return row;
     }
 
@@ -401,7 +402,7 @@ public static partial class Scenes
         SingleRaceStats stats = go.AddComponent<SingleRaceStats>();
         stats.positions = RowPositions;
         stats.enemyViews = EnemyRows(go);
-        stats.playerView = PlayerRow(go);
+        stats.playerView = PlayerRow(go, true);
         stats.continueButton = NButton(go, "Continue");
         return go;
     }
@@ -432,7 +433,7 @@ public static partial class Scenes
         stats.raceStats = Child(go, "RaceStats");
         stats.positions = RowPositions;
         stats.enemyViews = EnemyRows(stats.raceStats);
-        stats.playerView = PlayerRow(stats.raceStats);
+        stats.playerView = PlayerRow(stats.raceStats, false);
         stats.continueButton = NButton(go, "Continue");
         stats.cupStats = Child(go, "CupStats");
         stats.table = new List<CareerStats.TableView>();
