@@ -260,7 +260,13 @@ public static partial class Scenes
         Child<GUITexture>(time, "TIME_ICON");
         Child<GUIText>(Animated(hud, "LAP_ANIMATION"), "LAP_TEXT");
         Child<GUIText>(Animated(hud, "POINTS_ANIMATION"), "POINTS_TEXT");
-        Animated(hud, "TAKE_ANIMATION");
+        // The kill "take": the icon shows on the third of four frames on its ICON child and fades out.
+        GameObject take = Animated(hud, "TAKE_ANIMATION", 4);
+        GameObject icon = Child(take, "ICON");
+        icon.AddComponent<GUITexture>().enabled = false;
+        Fade fade = icon.AddComponent<Fade>();
+        fade.fadeAfterTime = 0.05f;
+        fade.fadeValue = 15;
         GameObject options = Child(hud, "OPTIONS");
         options.AddComponent<Button>();
         GameObject finalLap = Child(hud, "FINAL_LAP");
@@ -286,11 +292,13 @@ public static partial class Scenes
         return view;
     }
 
-    private static GameObject Animated(GameObject parent, string name)
+    private static GameObject Animated(GameObject parent, string name, int frames = 1)
     {
         GameObject go = Child(parent, name);
         go.AddComponent<GUITexture>();
-        go.AddComponent<Animation2D>().sprites = new[] { new Animation2D.AnimationSprite { sprite = new Texture2D(1, 1), time = 0.1f } };
+        var sprites = new Animation2D.AnimationSprite[frames];
+        for (int i = 0; i < frames; i++) sprites[i] = new Animation2D.AnimationSprite { sprite = new Texture2D(1, 1), time = 0.1f };
+        go.AddComponent<Animation2D>().sprites = sprites;
         return go;
     }
 
