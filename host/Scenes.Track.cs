@@ -26,7 +26,9 @@ public static partial class Scenes
 
         var music = new GameObject("MusicManager").AddComponent<MusicManager>();
         for (int i = 0; i < 20; i++) music.soundPool.Add(Clip("sound" + i, 1f));
-        new GameObject("ShadersManager").AddComponent<ShadersManager>().shaderGroups = new ShadersManager.ShaderGroup[0];
+        // One shader group: the shaders the ground material has at each quality (ShaderSwitcher swaps them).
+        new GameObject("ShadersManager").AddComponent<ShadersManager>().shaderGroups = new[] {
+            new ShadersManager.ShaderGroup { lowQualityShaderName = "Mobile/Unlit (Supports Lightmap)", mediumQualityShaderName = "Mobile/Unlit (Supports Lightmap)", highQualityShaderName = "Mobile/Diffuse" } };
         new GameObject("TextureManager").AddComponent<TextureManager>();
         var quality = new GameObject("QualityManager").AddComponent<QualityManager>();
         quality.highQlPrefabs = quality.lowQlPrefabs = new GameObject[0];
