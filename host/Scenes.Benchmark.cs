@@ -94,32 +94,21 @@ public static partial class Scenes
         eq.colors = new[] { new IEqualizer.ColorLerp { baseColor = new Color32(0, 0, 255, 255), changeColor = new Color32(255, 0, 0, 255), deltaTime = 1f } };
     }
 
-    /// <summary>The screen-size sets: an 800x480 screen gets the SD HUD, cutscenes and quick menu
-    /// (ResolutionManager's groups; Resolutions holds HudResolution and QuickMenuResolution with
-    /// the same choice); any other screen the set built for its own size.</summary>
+    /// <summary>The screen-size sets, ResolutionManager's groups: 800x480 (the SD HUD, cutscenes
+    /// and quick menu) and 1280x800; a screen of another size gets the first set it fits in.</summary>
     private static void ResolutionSets(ResolutionManager resolution)
     {
-        MainView hudSD = MainViewPrefab(), hud = MainViewPrefab();
+        MainView hudSD = MainViewPrefab();
         hudSD.name = "HUD_SD";
         CameraAnimation cutsSD = CameraAnimationPrefab();
         cutsSD.name = "CameraAnimationSD";
         resolution.quickMenuLowPrefab = QuickMenuPrefab().GetComponent<QuickMenu>();
         resolution.quickMenuLowPrefab.name = "QuickMenuSD";
         resolution.quickMenuHighPrefab = QuickMenuPrefab().GetComponent<QuickMenu>();
-        var sd = new Vector2(800f, 480f);
-        var own = new Vector2(Screen.width, Screen.height);
         // TestHUD: the fallback a group without a MainView would use.
         TestHUD test = Engine.CreatePrefab("TestHUD").AddComponent<TestHUD>();
         resolution.groups = new[] {
-            new ResolutionManager.ResolutionGroup { resolution = sd, hudName = hudSD, hudTest = test, cameraAnimationName = cutsSD },
-            new ResolutionManager.ResolutionGroup { resolution = own, hudName = hud, hudTest = test, cameraAnimationName = CameraAnimationPrefab() } };
-
-        GameObject sizes = new GameObject("Resolutions");
-        sizes.AddComponent<HudResolution>().huds = new[] {
-            new HudResolution.ResolutionMainView { resolution = sd, hudName = "HUD_SD", hudPrefab = hudSD.gameObject },
-            new HudResolution.ResolutionMainView { resolution = own, hudName = "HUD", hudPrefab = hud.gameObject } };
-        sizes.AddComponent<QuickMenuResolution>().menuses = new[] {
-            new QuickMenuResolution.ResolutionQuickMenu { resolution = sd, menuName = "QuickMenuSD", menuPrefab = resolution.quickMenuLowPrefab.gameObject },
-            new QuickMenuResolution.ResolutionQuickMenu { resolution = own, menuName = "QuickMenu", menuPrefab = resolution.quickMenuHighPrefab.gameObject } };
+            new ResolutionManager.ResolutionGroup { resolution = new Vector2(800f, 480f), hudName = hudSD, hudTest = test, cameraAnimationName = cutsSD },
+            new ResolutionManager.ResolutionGroup { resolution = new Vector2(1280f, 800f), hudName = MainViewPrefab(), hudTest = test, cameraAnimationName = CameraAnimationPrefab() } };
     }
 }

@@ -75,19 +75,20 @@ public class QualityTests
         Assert.Equal(texture, m[0].GetTexture("_MainTex").name);
     }
 
-    [Fact]
-    public void An800x480ScreenGetsTheSdHudCutscenesAndQuickMenu()
+    [Theory]
+    [InlineData(800, 480, "SD")]
+    [InlineData(1024, 600, "")]
+    public void TheScreenGetsTheSetItFitsWithOneHudAndOneQuickMenu(int width, int height, string set)
     {
-        Screen.SetSize(800, 480);
+        Screen.SetSize(width, height);
         try
         {
             Game.Run("track01", "frames 1");
-            Assert.Null(GameHost.Find("HUD(Clone)"));
-            Assert.NotNull(GameHost.Find("HUD_SD(Clone)"));
-            Assert.NotNull(GameHost.Find("QuickMenuSD(Clone)"));
-            Assert.NotNull(GameHost.Find("ResolutionManager/CameraAnimationSD(Clone)"));
-            Assert.NotNull(GameHost.Find("Resolutions/HUD_SD(Clone)").GetComponent<MainView>());
-            Assert.NotNull(GameHost.Find("Resolutions/QuickMenuSD(Clone)"));
+            Assert.NotNull(GameHost.Find("HUD" + (set == "" ? "" : "_SD") + "(Clone)"));
+            Assert.NotNull(GameHost.Find("QuickMenu" + set + "(Clone)"));
+            Assert.NotNull(GameHost.Find("ResolutionManager/CameraAnimation" + set + "(Clone)"));
+            Assert.Single(Engine.AllComponents<MainView>());
+            Assert.Single(Engine.AllComponents<QuickMenu>());
         }
         finally { Screen.SetSize(1280, 800); }
     }
