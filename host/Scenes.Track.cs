@@ -4,9 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// A track scene (each TrackModel's trackLoadName): a flat ground, a circle of waypoints run
-/// clockwise from the start line (the first waypoint), the race with its spawn points and ship
-/// prefabs, the managers, the main camera, and the HUD, quick menu and results screens that
-/// ResolutionManager instantiates.
+/// clockwise from the start line (the first waypoint) between two walls, the race with its spawn
+/// points and ship prefabs, the managers, the main camera, and the HUD, quick menu and results
+/// screens that ResolutionManager instantiates.
 /// </summary>
 public static partial class Scenes
 {
@@ -26,7 +26,9 @@ public static partial class Scenes
 
         var music = new GameObject("MusicManager").AddComponent<MusicManager>();
         for (int i = 0; i < 20; i++) music.soundPool.Add(Clip("sound" + i, 1f));
-        new GameObject("ShadersManager").AddComponent<ShadersManager>().shaderGroups = new ShadersManager.ShaderGroup[0];
+        // One shader group: the shaders the ground material has at each quality (ShaderSwitcher swaps them).
+        new GameObject("ShadersManager").AddComponent<ShadersManager>().shaderGroups = new[] {
+            new ShadersManager.ShaderGroup { lowQualityShaderName = "Mobile/Unlit (Supports Lightmap)", mediumQualityShaderName = "Mobile/Unlit (Supports Lightmap)", highQualityShaderName = "Mobile/Diffuse" } };
         new GameObject("TextureManager").AddComponent<TextureManager>();
         var quality = new GameObject("QualityManager").AddComponent<QualityManager>();
         quality.highQlPrefabs = quality.lowQlPrefabs = new GameObject[0];
@@ -61,6 +63,18 @@ public static partial class Scenes
             spoke.center = new Vector3((TrackRadius - 30f) / 2f, 0f, 0f);
             w.AddComponent<WaypointTrigger>();
         }
+
+        // Walls tagged "Track" along both edges of the circuit, 15 either side of the circle.
+        GameObject walls = new GameObject("Walls");
+        foreach (float radius in new[] { TrackRadius - 15f, TrackRadius + 15f })
+            for (int i = 0; i < 36; i++)
+            {
+                GameObject wall = Child(walls, "Wall");
+                wall.tag = "Track";
+                wall.transform.position = OnCircle(10f * i, 0f) * (radius / TrackRadius) + Vector3.up * 3f;
+                wall.transform.rotation = Quaternion.Euler(0f, 10f * i, 0f);
+                wall.AddComponent<BoxCollider>().size = new Vector3(radius * 0.18f, 6f, 1f);
+            }
 
         new GameObject("Ships");
         GameObject raceObject = new GameObject("Race");
@@ -110,6 +124,10 @@ public static partial class Scenes
         GameObject viewer = Child(root, "Viewer");
         GameObject anim = Child(Child(viewer, "modificator"), "animation");
         Child(anim, "Model").AddComponent<Renderer>();
+        // The hover and wall-bounce clips Ship cross-fades (blank, a second long).
+        Animation clips = anim.AddComponent<Animation>();
+        foreach (string c in new[] { "high_hover", "low_hover", "low_down", "left_bounce01", "left_bounce02", "right_bounce01", "right_bounce02", "flickering" })
+            clips.AddClip(Cut(c, 1f), c);
         GameObject engine = Child(anim, "Engine");
         Child<ParticleSystem>(engine, "Nitro");
         GameObject trails = Child(engine, "SpeedUp");
@@ -127,7 +145,7 @@ public static partial class Scenes
         for (int i = 0; i < 3; i++)
             particles.ParticleSetup.Add(new ParticleData { MinSize = i, MaxSize = i + 1, LengthScale = i });
         GameObject cannon = Child(viewer, "Cannon");
-        cannon.transform.localPosition = new Vector3(0f, 0f, 3f);
+        cannon.transform.localPosition = new Vector3(0f, 0.5f, 3f);
         GameObject shot = Child(cannon, "Shot");
         shot.AddComponent<Renderer>();
 
@@ -150,11 +168,16 @@ public static partial class Scenes
 
         Ship ship = root.AddComponent<Ship>();
         ship.shipViewer = viewer.transform;
+        ship.animations = anim.transform;
         ship.cannon = cannon.transform;
         ship.particles = particles;
         ship.shot = shot.AddComponent<ShotEffect>();
         ship.rotation = 90f;
         ship.destroyDistance = 150f;
+        // Strong enough to hold the ship up against gravity (about 1.3 above the ground).
+        ship.heightForceMultiplier = 40f;
+        // Auto-correct looks as far ahead as this small circuit allows.
+        ship.correctionDistance = 40f;
 
         root.AddComponent<LapAttribute>();
         var energy = root.AddComponent<EnergyAttribute>();
@@ -167,6 +190,12 @@ public static partial class Scenes
         energy.explosionEffect.gameObject.AddComponent<Burst>();
         var weapons = root.AddComponent<WeaponAttribute>();
         weapons.cannon = cannon.transform;
+        // The timed shield after a respawn: shown and heard while it runs.
+        GameObject shield = Child(root, "Shield");
+        AudioSource hum = shield.AddComponent<AudioSource>();
+        hum.clip = Clip("shield", 1f);
+        hum.loop = true;
+        energy.shieldModel = shield.AddComponent<Renderer>();
         GameObject gun = Child(root, "Weapon");
         gun.AddComponent<AudioSource>();
         weapons.currentWeapon = gun.AddComponent<Weapon>();
@@ -215,7 +244,8 @@ public static partial class Scenes
             ScreenButton(slot3, "GUN_BUTTON", 400f, true);
             ScreenButton(slot3, "ROCKETS_BUTTON", 400f, true);
             Child<GUIText>(slot3, "AMMO_TEXT");
-            ScreenButton(Child(hud, "BREAK" + suffix), "BREAK_BUTTON", 600f, false);
+            // A held brake brakes while held (canDrag keeps it pressed).
+            ScreenButton(Child(hud, "BREAK" + suffix), "BREAK_BUTTON", 600f, true);
         }
         // Steering buttons: the bottom corners, or the middle of the screen for "buttonssides".
         GameObject steering = Child(hud, "STEERING_ARROWS");
@@ -232,7 +262,13 @@ public static partial class Scenes
         Child<GUITexture>(time, "TIME_ICON");
         Child<GUIText>(Animated(hud, "LAP_ANIMATION"), "LAP_TEXT");
         Child<GUIText>(Animated(hud, "POINTS_ANIMATION"), "POINTS_TEXT");
-        Animated(hud, "TAKE_ANIMATION");
+        // The kill "take": the icon shows on the third of four frames on its ICON child and fades out.
+        GameObject take = Animated(hud, "TAKE_ANIMATION", 4);
+        GameObject icon = Child(take, "ICON");
+        icon.AddComponent<GUITexture>().enabled = false;
+        Fade fade = icon.AddComponent<Fade>();
+        fade.fadeAfterTime = 0.05f;
+        fade.fadeValue = 15;
         GameObject options = Child(hud, "OPTIONS");
         options.AddComponent<Button>();
         GameObject finalLap = Child(hud, "FINAL_LAP");
@@ -262,11 +298,13 @@ public static partial class Scenes
         return view;
     }
 
-    private static GameObject Animated(GameObject parent, string name)
+    private static GameObject Animated(GameObject parent, string name, int frames = 1)
     {
         GameObject go = Child(parent, name);
         go.AddComponent<GUITexture>();
-        go.AddComponent<Animation2D>().sprites = new[] { new Animation2D.AnimationSprite { sprite = new Texture2D(1, 1), time = 0.1f } };
+        var sprites = new Animation2D.AnimationSprite[frames];
+        for (int i = 0; i < frames; i++) sprites[i] = new Animation2D.AnimationSprite { sprite = new Texture2D(1, 1), time = 0.1f };
+        go.AddComponent<Animation2D>().sprites = sprites;
         return go;
     }
 
@@ -316,12 +354,13 @@ public static partial class Scenes
 
     private static UILabel Label(GameObject parent, string name) { return NguiLabel(parent.transform, name); }
 
-    /// <summary>The pause menu with its settings panel and the leave-race popup.</summary>
+    /// <summary>The pause menu: QuickMenu on its settings panel, so its OnEnable runs each time the
+    /// panel shows; Resume and the leave-race popup inside the panel.</summary>
     private static GameObject QuickMenuPrefab()
     {
-        GameObject go = Engine.CreatePrefab("QuickMenu");
-        QuickMenu menu = go.AddComponent<QuickMenu>();
-        GameObject panel = menu.settingsPanel = Child(go, "Settings");
+        GameObject panel = Engine.CreatePrefab("QuickMenu");
+        QuickMenu menu = panel.AddComponent<QuickMenu>();
+        menu.settingsPanel = panel;
         var controls = new List<MyButtonNGUI>();
         foreach (string c in Controls) controls.Add(NButton(panel, c));
         menu.controlls = controls.ToArray();
@@ -333,13 +372,13 @@ public static partial class Scenes
         menu.equalizer = NButton(panel, "Equalizer");
         menu.vibraButton = NButton(panel, "Vibra");
         menu.menuBackButton = NButton(panel, "BackToMenu");
-        menu.resumeButton = NButton(go, "Resume");
-        GameObject popup = Child(go, "Popup");
+        menu.resumeButton = NButton(panel, "Resume");
+        GameObject popup = Child(panel, "Popup");
         menu.popup = popup.AddComponent<PopupDialogQuickMenu>();
         menu.popup.yes = NButton(popup, "Yes");
         menu.popup.no = NButton(popup, "No");
-        menu.popup.text = Label(popup, "Text");
-        return go;
+        menu.popup.text = NguiLabel(popup.transform, "Text", "ARE YOU SURE YOU WANT TO LEAVE THE RACE?");
+        return panel;
     }
 
     private static T Row<T>(GameObject parent, string name) where T : LapView
@@ -351,12 +390,13 @@ public static partial class Scenes
         return row;
     }
 
-    private static LapPlayerView PlayerRow(GameObject parent)
+    /// <summary>The player's result row; the single race's has its three stars, the career's none.</summary>
+    private static LapPlayerView PlayerRow(GameObject parent, bool stars)
     {
         LapPlayerView row = Row<LapPlayerView>(parent, "Player");
         row.points = Label(row.gameObject, "Points");
         row.totalPoints = Label(row.gameObject, "TotalPoints");
-        row.stars = new[] { Child<UISprite>(row.gameObject, "Star1"), Child<UISprite>(row.gameObject, "Star2"), Child<UISprite>(row.gameObject, "Star3") };
+        row.stars = stars ? new[] { Child<UISprite>(row.gameObject, "Star1"), Child<UISprite>(row.gameObject, "Star2"), Child<UISprite>(row.gameObject, "Star3") } : new UISprite[0];
         return row;
     }
 
@@ -376,7 +416,7 @@ public static partial class Scenes
         SingleRaceStats stats = go.AddComponent<SingleRaceStats>();
         stats.positions = RowPositions;
         stats.enemyViews = EnemyRows(go);
-        stats.playerView = PlayerRow(go);
+        stats.playerView = PlayerRow(go, true);
         stats.continueButton = NButton(go, "Continue");
         return go;
     }
@@ -407,7 +447,7 @@ public static partial class Scenes
         stats.raceStats = Child(go, "RaceStats");
         stats.positions = RowPositions;
         stats.enemyViews = EnemyRows(stats.raceStats);
-        stats.playerView = PlayerRow(stats.raceStats);
+        stats.playerView = PlayerRow(stats.raceStats, false);
         stats.continueButton = NButton(go, "Continue");
         stats.cupStats = Child(go, "CupStats");
         stats.table = new List<CareerStats.TableView>();
