@@ -11,7 +11,7 @@ public class CareerTests
     /// <summary>The garage through the Preloader on a prefs file holding the given ints, how-to-play answered No.</summary>
     private static void Garage(params string[] ints)
     {
-        string prefs = Path.Combine(Path.GetTempPath(), "career-" + Guid.NewGuid().ToString("N") + ".prefs");
+        string prefs = Game.NewPrefs();
         File.WriteAllLines(prefs, ints.Select(s => "int\t" + s.Replace("=", "\t")));
         Game.RunWith(prefs, "Preloader", "frames 3", "click Garage/Popup/No", "click Garage/MainMenu/Career");
     }

@@ -13,7 +13,7 @@ public class CombatTests
     /// <summary>Starts a single race with the player's saved upgrades; returns when the HUD is up.</summary>
     private static IShip Race(params string[] bought)
     {
-        string prefs = Path.Combine(Path.GetTempPath(), "combat-" + System.Guid.NewGuid().ToString("N") + ".prefs");
+        string prefs = Game.NewPrefs();
         File.WriteAllLines(prefs, bought.Select(u => "int\tFALCON" + u + "BOUGHT\t1"));
         Game.RunWith(prefs, "Preloader", "seconds 2", "click Garage/MainMenu/Single", "frames 2", "click Garage/Start", "seconds 2.5");
         return global::Race.Instance.Player;

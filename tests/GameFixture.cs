@@ -14,7 +14,13 @@ public static class Game
     /// <summary>Starts the scene on a new, empty PlayerPrefs file (or the given one) and carries out the commands; returns what was printed.</summary>
     public static string Run(string scene, params string[] commands)
     {
-        return RunWith(Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs"), scene, commands);
+        return RunWith(NewPrefs(), scene, commands);
+    }
+
+    /// <summary>The path of a new, not yet written PlayerPrefs file.</summary>
+    public static string NewPrefs()
+    {
+        return Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
     }
 
     public static string RunWith(string prefsFile, string scene, params string[] commands)

@@ -98,7 +98,7 @@ public class MenuPanelTests
     [Fact]
     public void SettingsSurviveARestart()
     {
-        string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+        string prefs = Game.NewPrefs();
         Game.RunWith(prefs, "Preloader", "frames 3", "click Garage/Popup/No", "click Garage/MainMenu/Options",
             "slide Garage/Options/MusicVolume 0.25", "slide Garage/Options/Sensitivity 0.8", "click Garage/Options/MusicOn",
             "click Garage/Options/Mode3D", "click Garage/Options/Controls_keyboard", "click Garage/Options/Quality0", "click Garage/Options/UnlockAll", "quit");

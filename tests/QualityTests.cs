@@ -9,7 +9,7 @@ public class QualityTests
 {
     private static string Prefs(string lines)
     {
-        string file = Path.Combine(Path.GetTempPath(), "quality-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+        string file = Game.NewPrefs();
         File.WriteAllText(file, lines);
         return file;
     }

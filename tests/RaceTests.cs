@@ -12,7 +12,7 @@ public class RaceTests
     /// <summary>A fresh prefs file with the control scheme chosen.</summary>
     private static string Prefs(int controls)
     {
-        string file = Path.Combine(Path.GetTempPath(), "race-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+        string file = Game.NewPrefs();
         File.WriteAllText(file, "int\tCONTROLSINDEX\t" + controls + "\n");
         return file;
     }

@@ -53,7 +53,7 @@ public class ShopTests
     [Fact]
     public void PushesShowInTurnAndAnsweredOnesDoNotComeBack()
     {
-        string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+        string prefs = Game.NewPrefs();
         Game.RunWith(prefs, "garageHD", "frames 2");
         Assert.Equal("DO YOU WANT TO SEE HOW TO PLAY?", Popup());
         Game.Then("click Garage/Popup/Yes", "seconds 7");
@@ -74,7 +74,7 @@ public class ShopTests
     [Fact]
     public void TheRateMeCountdownCarriesOverAQuit()
     {
-        string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+        string prefs = Game.NewPrefs();
         Game.RunWith(prefs, "garageHD", "frames 2", "click Garage/Popup/No", "seconds 4", "quit");
         Assert.InRange(PlayerPrefs.GetFloat("RateMePushT"), 25f, 40f);
         Game.RunWith(prefs, "garageHD", "seconds 5");
@@ -84,7 +84,7 @@ public class ShopTests
     [Fact]
     public void NewNewsTextIsHighlightedUntilTheNewsButtonSavesIt()
     {
-        string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+        string prefs = Game.NewPrefs();
         string news = Path.ChangeExtension(prefs, ".txt");
         File.WriteAllText(news, "first news");
         Environment.SetEnvironmentVariable("NEWS_FILE", news);
