@@ -236,16 +236,21 @@ public static partial class Scenes
     private static MainView MainViewPrefab()
     {
         GameObject hud = Engine.CreatePrefab("HUD");
+        // The buttons keep clear of the arrows shown with them: the standard set between the corner
+        // arrows, the "_C" set two either side of the centre arrows; 200 wide, or a quarter of the
+        // width the arrows leave.
+        float size = Mathf.Min(200f, (Screen.width - 400f) / 4f);
         foreach (string suffix in new[] { "", "_C" })
         {
-            ScreenButton(Animated(hud, "1SLOT_ANIMATION" + suffix), "AUTOPILOT_BUTTON", 0f, false);
-            ScreenButton(Animated(hud, "2SLOT_ANIMATION" + suffix), "NITRO_BUTTON", 200f, false);
+            Func<int, float> x = i => suffix == "" ? 200f + size * i : i < 2 ? size * i : Screen.width / 2f + 200f + size * (i - 2);
+            ScreenButton(Animated(hud, "1SLOT_ANIMATION" + suffix), "AUTOPILOT_BUTTON", x(0), false, size);
+            ScreenButton(Animated(hud, "2SLOT_ANIMATION" + suffix), "NITRO_BUTTON", x(1), false, size);
             GameObject slot3 = Animated(hud, "3SLOT_ANIMATION" + suffix);
-            ScreenButton(slot3, "GUN_BUTTON", 400f, true);
-            ScreenButton(slot3, "ROCKETS_BUTTON", 400f, true);
+            ScreenButton(slot3, "GUN_BUTTON", x(2), true, size);
+            ScreenButton(slot3, "ROCKETS_BUTTON", x(2), true, size);
             Child<GUIText>(slot3, "AMMO_TEXT");
             // A held brake brakes while held (canDrag keeps it pressed).
-            ScreenButton(Child(hud, "BREAK" + suffix), "BREAK_BUTTON", 600f, true);
+            ScreenButton(Child(hud, "BREAK" + suffix), "BREAK_BUTTON", x(3), true, size);
         }
         // Steering buttons: the bottom corners, or the middle of the screen for "buttonssides".
         GameObject steering = Child(hud, "STEERING_ARROWS");
@@ -308,11 +313,11 @@ public static partial class Scenes
         return go;
     }
 
-    /// <summary>A screen button 200x200 at the bottom of the screen, x pixels from the left.</summary>
-    private static void ScreenButton(GameObject parent, string name, float x, bool canDrag)
+    /// <summary>A square screen button (200 wide unless given) at the bottom of the screen, x pixels from the left.</summary>
+    private static void ScreenButton(GameObject parent, string name, float x, bool canDrag, float size = 200f)
     {
         GameObject go = Child(parent, name);
-        go.AddComponent<GUITexture>().pixelInset = new Rect(x, 0f, 200f, 200f);
+        go.AddComponent<GUITexture>().pixelInset = new Rect(x, 0f, size, size);
         go.AddComponent<Button>().canDrag = canDrag;
     }
 

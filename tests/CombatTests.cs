@@ -7,8 +7,8 @@ using Xunit;
 [Collection("game")]
 public class CombatTests
 {
-    // HUD buttons (pixels from the left, bottom row): autopilot 0-200, nitro 200-400, gun 400-600.
-    private const string Autopilot = "touch 100 100 2", Nitro = "touch 300 100 2", Gun = "touch 500 100 14";
+    // HUD buttons (pixels from the left, bottom row, between the corner arrows): autopilot 200-400, nitro 400-600, gun 600-800.
+    private const string Autopilot = "touch 300 100 2", Nitro = "touch 500 100 2", Gun = "touch 700 100 14";
 
     /// <summary>Starts a single race with the player's saved upgrades; returns when the HUD is up.</summary>
     private static IShip Race(params string[] bought)

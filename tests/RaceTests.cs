@@ -105,6 +105,8 @@ public class RaceTests
         Game.RunWith(Prefs(controls), "track01");
         Started();
         Game.Then(input);
+        // The held input presses no button under it: the brake would have slowed the ship down.
+        Assert.True(Player.rigidbody.velocity.magnitude > Player.minBreakSpeed + 5f, "speed " + Player.rigidbody.velocity.magnitude);
         float nearest = Radius();
         for (int i = 0; i < 60; i++)
         {
@@ -143,7 +145,7 @@ public class RaceTests
     {
         Game.RunWith(Prefs(1), "track01");
         Started();
-        Game.Then("seconds 1", "touch 700 100 45");
+        Game.Then("seconds 1", "touch 900 100 45");
         Assert.True(Player.rigidbody.velocity.magnitude < Player.minBreakSpeed + 5f, "speed " + Player.rigidbody.velocity.magnitude);
         Game.Then("seconds 2");
         Assert.True(Player.rigidbody.velocity.magnitude > 60f);
