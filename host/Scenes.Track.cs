@@ -12,6 +12,7 @@ public static partial class Scenes
 {
     public const float TrackRadius = 100f;
     public const int TrackWaypoints = 16;
+    public const float TrackHalfWidth = 9f;
 
     public static void Track(string name)
     {
@@ -64,9 +65,10 @@ public static partial class Scenes
             w.AddComponent<WaypointTrigger>();
         }
 
-        // Walls tagged "Track" along both edges of the circuit, 15 either side of the circle.
+        // Walls tagged "Track" along both edges of the circuit, close enough either side of the
+        // circle that a ship anywhere between them passes within the 10 units that count a waypoint reached.
         GameObject walls = new GameObject("Walls");
-        foreach (float radius in new[] { TrackRadius - 15f, TrackRadius + 15f })
+        foreach (float radius in new[] { TrackRadius - TrackHalfWidth, TrackRadius + TrackHalfWidth })
             for (int i = 0; i < 36; i++)
             {
                 GameObject wall = Child(walls, "Wall");

@@ -95,6 +95,17 @@ public class CombatTests
     }
 
     [Fact]
+    public void AutopilotPressedAtTheOuterWallTakesTheShipRoundToFinishTheLap()
+    {
+        IShip player = Race("Autopilot");
+        Game.Then("seconds 6.5"); // unsteered, the ship runs along the outer wall, past half the lap
+        Assert.True(new Vector2(player.transform.position.x, player.transform.position.z).magnitude > Scenes.TrackRadius + 5f);
+        Game.Then(Autopilot, "seconds 12");
+
+        Assert.Equal(2, player.LapAttr.getCurrentLap());
+    }
+
+    [Fact]
     public void DamageIsScaledByDifficultyAndArmor()
     {
         IShip player = Race("Armor");

@@ -136,7 +136,7 @@ public class RaceTests
         // Lying on the ground its centre would be at 0.5; unsteered, the outer wall's auto-correct
         // and bounces keep it going round.
         Assert.True(((Component)Player).transform.position.y > 1f);
-        Assert.InRange(Radius(), Scenes.TrackRadius, Scenes.TrackRadius + 15f);
+        Assert.InRange(Radius(), Scenes.TrackRadius, Scenes.TrackRadius + Scenes.TrackHalfWidth);
         Assert.True(Player.LapAttr.CurrentWaypoint >= 5, "waypoint " + Player.LapAttr.CurrentWaypoint);
     }
 
