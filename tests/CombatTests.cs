@@ -95,6 +95,16 @@ public class CombatTests
     }
 
     [Fact]
+    public void AFullRightTurnOfTheJoystickSteersInAndLeavesTheAutopilotOff()
+    {
+        IShip player = Race("Autopilot");
+        Game.Then("seconds 1", "touch 160 300 90 260 300"); // from the joystick's centre to its right edge
+
+        Assert.False(player.AutoAttr.AutopilotStarted);
+        Assert.True(new Vector2(player.transform.position.x, player.transform.position.z).magnitude < Scenes.TrackRadius - 5f);
+    }
+
+    [Fact]
     public void AutopilotPressedAtTheOuterWallTakesTheShipRoundToFinishTheLap()
     {
         IShip player = Race("Autopilot");

@@ -94,9 +94,9 @@ public class RaceTests
     }
 
     [Theory]
-    [InlineData(0, "touch 160 160 30 210 160")]
+    [InlineData(0, "touch 160 300 30 210 300")]
     [InlineData(1, "tilt 0 -1 -1")]
-    [InlineData(2, "touch 160 160 30 210 160")]
+    [InlineData(2, "touch 160 300 30 210 300")]
     [InlineData(3, "touch 1180 100 90")]
     [InlineData(4, "touch 1180 100 90")]
     [InlineData(5, "touch 740 100 90")]
