@@ -79,14 +79,15 @@ public static partial class Scenes
         GameObject joystick = Engine.CreatePrefab("Joystick");
         // 200 wide, above the HUD's row of buttons (at most 200 high): a full turn from its centre
         // (160,300) reaches no button.
-        joystick.AddComponent<GUITexture>().pixelInset = new Rect(60f, 200f, 200f, 200f);
+        Rect zone = new Rect(60f, 200f, 200f, 200f);
+        joystick.AddComponent<GUITexture>().pixelInset = zone;
         // One prefab serves both joystick schemes ("keyboard", "virtualjoyleft"): on a PC (the
         // platforms QualityManager treats as one) the mouse-driven JoystickPC, else the fixed one.
         RuntimePlatform p = Application.platform;
         if (p == RuntimePlatform.OSXPlayer || p == RuntimePlatform.WindowsPlayer || p == RuntimePlatform.WindowsEditor)
             joystick.AddComponent<JoystickPC>();
         else
-            joystick.AddComponent<FixedJoystick>().joystickFixedPosition = new Vector2(160f, 300f);
+            joystick.AddComponent<FixedJoystick>().joystickFixedPosition = zone.center;
         Engine.RegisterResource("Joystick", joystick);
         Bullet shot = Engine.CreatePrefab("projectile_prefab").AddComponent<Bullet>();
         shot.energyDamage = 10;
