@@ -15,7 +15,7 @@ public class Console : MonoBehaviour {
     public IShip player;
    
     private void Awake() {
-        base.useGUILayout = false;
+        base.useGUILayout = true;
         Debug.Log("CYCLONE");
     }
     

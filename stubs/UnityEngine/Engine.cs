@@ -396,7 +396,11 @@ namespace UnityEngine
         private static void SendToAll(string message)
         {
             foreach (Behaviour b in ActiveBehaviours())
-                if (b.started && !b.destroyed && b.enabled && b.gameObject.active && !b.gameObject.destroyed) Call(b, message, null);
+                if (b.started && !b.destroyed && b.enabled && b.gameObject.active && !b.gameObject.destroyed)
+                {
+                    if (message == "OnGUI") GUILayout.layoutPass = !(b is MonoBehaviour m) || m.useGUILayout;
+                    Call(b, message, null);
+                }
         }
 
         /// <summary>Forgets every object and setting of the last run (tests start each from nothing).</summary>

@@ -102,20 +102,31 @@ namespace UnityEngine
 
     public sealed class GUILayoutOption { }
 
+    /// <summary>Automatic layout: as in Unity, it throws in the OnGUI of a script that set
+    /// useGUILayout to false, since no layout pass ran for it.</summary>
     public class GUILayout
     {
-        public static void BeginArea(Rect screenRect) { }
-        public static void EndArea() { }
-        public static void BeginHorizontal(params GUILayoutOption[] options) { }
-        public static void EndHorizontal() { }
-        public static void BeginVertical(params GUILayoutOption[] options) { }
-        public static void EndVertical() { }
-        public static void Box(string text, params GUILayoutOption[] options) { GUI.RecordText("box", text); }
-        public static void Label(string text, params GUILayoutOption[] options) { GUI.RecordText("label", text); }
-        public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Clicked(text); }
+        /// <summary>Whether the script whose OnGUI runs now has the layout pass (useGUILayout).</summary>
+        internal static bool layoutPass = true;
+
+        private static void RequireLayoutPass()
+        {
+            if (!layoutPass) throw new System.ArgumentException("GUILayout used in OnGUI with useGUILayout false: no layout pass ran");
+        }
+
+        public static void BeginArea(Rect screenRect) { RequireLayoutPass(); }
+        public static void EndArea() { RequireLayoutPass(); }
+        public static void BeginHorizontal(params GUILayoutOption[] options) { RequireLayoutPass(); }
+        public static void EndHorizontal() { RequireLayoutPass(); }
+        public static void BeginVertical(params GUILayoutOption[] options) { RequireLayoutPass(); }
+        public static void EndVertical() { RequireLayoutPass(); }
+        public static void Box(string text, params GUILayoutOption[] options) { RequireLayoutPass(); GUI.RecordText("box", text); }
+        public static void Label(string text, params GUILayoutOption[] options) { RequireLayoutPass(); GUI.RecordText("label", text); }
+        public static bool Button(string text, params GUILayoutOption[] options) { RequireLayoutPass(); return GUI.Clicked(text); }
 
         public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options)
         {
+            RequireLayoutPass();
             GUI.Record("slider: " + value + " (" + leftValue + ".." + rightValue + ")");
             return value;
         }
