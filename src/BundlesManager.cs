@@ -38,9 +38,9 @@ public class BundlesManager : MonoBehaviour
 				else 
 				{
 					Debug.Log("BUNDLE " + assetNames[i] + " OK");
-					// bundles is static, and Add throws on a duplicate key. This happens if the
-					// list repeats a name or if this component starts a second time.
-					bundles.Add(assetNames[i], bundle);
+					// bundles is static: a name loaded again, from a repeated entry or a second
+					// start of this component, replaces the bundle kept under it.
+					bundles[assetNames[i]] = bundle;
 				}
 			}
 		}

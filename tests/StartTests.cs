@@ -50,13 +50,15 @@ public class StartTests : IDisposable
             Assert.Equal("Benchmark", Engine.LoadedLevel);
             Assert.Equal(1, raised);
             Assert.Equal(Scenes.Bundles.Length, BundlesManager.bundles.Count);
+
+            // A second start loads the same bundles again into the static list.
+            Game.Run(Scenes.First);
+            PlayerPrefs.SetInt("HowToPlayPush", 1);
+            Assert.Contains("PRELOADER", Game.Then("frames 30"));
+            Assert.Equal(2, raised);
+            Assert.Equal(Scenes.Bundles.Length, BundlesManager.bundles.Count);
         }
         finally { BundlesManager.bundleLoadedEvent -= count; }
-
-        BundlesManager.bundles.Clear();
-        Game.Run(Scenes.First);
-        PlayerPrefs.SetInt("HowToPlayPush", 1);
-        Assert.Contains("PRELOADER", Game.Then("frames 30"));
     }
 
     [Fact]
