@@ -82,7 +82,7 @@ public static partial class Scenes
         menu.garageButton = NguiButton(root, "GarageButton");
         menu.facebookButton = NguiButton(root, "Facebook");
         menu.shopButton = NguiButton(root, "ShopButton");
-        menu.gameCenterButton = NguiButton(root, "ClearData");
+        menu.gameCenterButton = NguiButton(root, "GameCenter");
         menu.gameCenterButton.gameObject.AddComponent<UITweener>();
         menu.jujuGamesButton = NguiButton(root, "Games");
         menu.jujuSiteButton = NguiButton(root, "News");

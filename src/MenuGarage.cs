@@ -162,8 +162,8 @@ public class MenuGarage : MonoBehaviour, IExecution
         {
 			gameCenterButton.Clicked = false;
 			
-			// This button clears all saved PlayerPrefs data.
-			PlayerPrefs.DeleteAll();
+			// Opens the game center's achievements.
+			Social.ShowAchievementsUI();
 		}
 		
 		// Escape or Menu asks before quitting; repeated presses each start a waiting coroutine.

@@ -56,10 +56,10 @@ public class GarageMenuTests
     }
 
     [Fact]
-    public void TheClearButtonDeletesAllPlayerPrefs()
+    public void TheGameCenterButtonOpensTheAchievementsAndKeepsThePlayerPrefs()
     {
-        Garage("click Garage/ClearData");
-        Assert.Empty(PlayerPrefs.Dump());
+        Assert.Contains("Social.ShowAchievementsUI", Garage("click Garage/GameCenter"));
+        Assert.Equal(1, PlayerPrefs.GetInt("HowToPlayPush"));
     }
 
     [Fact]

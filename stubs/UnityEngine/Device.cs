@@ -1,5 +1,5 @@
-// Stand-in for Unity: QualitySettings, SystemInfo, Handheld and SleepTimeout, the device-facing
-// statics. The device is described by settings; vibration and movies print a line.
+// Stand-in for Unity: QualitySettings, SystemInfo, Handheld, SleepTimeout and Social, the device-facing
+// statics. The device is described by settings; vibration, movies and the platform's game center print a line.
 using System;
 
 namespace UnityEngine
@@ -67,6 +67,13 @@ namespace UnityEngine
             System.Console.WriteLine("Playing movie: " + path);
             return true;
         }
+    }
+
+    /// <summary>The platform's social service (the game center); none is here.</summary>
+    public static class Social
+    {
+        /// <summary>Prints "Social.ShowAchievementsUI" in place of opening the game center.</summary>
+        public static void ShowAchievementsUI() { System.Console.WriteLine("Social.ShowAchievementsUI"); }
     }
 
     public sealed class SleepTimeout
