@@ -30,11 +30,11 @@ public class RateMePush : MonoBehaviour, IExecution {
 	}
 	
 	/// <summary>
-	/// Ticks every 0.1 s but adds 1, so pushEverySeconds = 60 comes due after about 6 seconds.
+	/// Ticks every second and adds 1, so pushEverySeconds = 60 comes due after 60 seconds.
 	/// </summary>
 	protected IEnumerator checking(){
 		while(!dontShow){
-			yield return new WaitForSeconds(0.1f);
+			yield return new WaitForSeconds(1);
 			savedTime++;
 			
 			if(savedTime >= pushEverySeconds){

@@ -56,15 +56,17 @@ public class ShopTests
         string prefs = Game.NewPrefs();
         Game.RunWith(prefs, "garageHD", "frames 2");
         Assert.Equal("DO YOU WANT TO SEE HOW TO PLAY?", Popup());
-        Game.Then("click Garage/Popup/Yes", "seconds 7");
+        Game.Then("click Garage/Popup/Yes", "seconds 55");
         Assert.True(Active("Garage/HowToPlay"));
+        Assert.Equal("", Popup());
+        Game.Then("seconds 8");
         Assert.Equal("DO YOU LIKE THE GAME? RATE IT!", Popup());
-        Game.Then("click Garage/Popup/No", "seconds 7");
-        Assert.Equal("DO YOU LIKE THE GAME? RATE IT!", Popup());
-        string output = Game.Then("click Garage/Popup/Yes", "seconds 60");
-        Assert.Contains("OpenURL: market://", output);
+        Game.Then("click Garage/Popup/No", "seconds 2");
         Assert.Equal("LIKE US ON FACEBOOK?", Popup());
-        Game.Then("click Garage/Popup/Yes");
+        Game.Then("click Garage/Popup/Yes", "seconds 63");
+        Assert.Equal("DO YOU LIKE THE GAME? RATE IT!", Popup());
+        string output = Game.Then("click Garage/Popup/Yes");
+        Assert.Contains("OpenURL: market://", output);
         Assert.Equal(2000, PlayerPrefs.GetInt("CAREERMONEY"));
 
         Game.RunWith(prefs, "garageHD", "seconds 70");
@@ -75,9 +77,9 @@ public class ShopTests
     public void TheRateMeCountdownCarriesOverAQuit()
     {
         string prefs = Game.NewPrefs();
-        Game.RunWith(prefs, "garageHD", "frames 2", "click Garage/Popup/No", "seconds 4", "quit");
-        Assert.InRange(PlayerPrefs.GetFloat("RateMePushT"), 25f, 40f);
-        Game.RunWith(prefs, "garageHD", "seconds 5");
+        Game.RunWith(prefs, "garageHD", "frames 2", "click Garage/Popup/No", "seconds 40", "quit");
+        Assert.InRange(PlayerPrefs.GetFloat("RateMePushT"), 37f, 40f);
+        Game.RunWith(prefs, "garageHD", "seconds 24");
         Assert.Equal("DO YOU LIKE THE GAME? RATE IT!", Popup());
     }
 
