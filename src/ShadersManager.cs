@@ -43,13 +43,13 @@ public class ShadersManager : MonoBehaviour {
 		foreach (Transform transform in FindObjectsOfType(typeof(Transform)))
 		{
 			if(transform.renderer!=null){
-				// Every case, including Auto through default, calls setLowShaders.
+				// Auto, through default, calls setLowShaders.
 				switch(details){
 					case QualityManager.Details.High:
-						setLowShaders(transform.renderer);
+						setHighShaders(transform.renderer);
 						break;
 					case QualityManager.Details.Medium:
-						setLowShaders(transform.renderer);
+						setMediumShaders(transform.renderer);
 						break;
 					case QualityManager.Details.Low:
 						setLowShaders(transform.renderer);

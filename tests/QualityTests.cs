@@ -77,6 +77,21 @@ public class QualityTests
     }
 
     [Theory]
+    [InlineData(QualityManager.Details.High, "Test/Low", 500)]
+    [InlineData(QualityManager.Details.Medium, "Test/High", 210)]
+    public void ShadersManagerCapsTheGroupsShadersOfTheOtherLevelsAtItsDetails(QualityManager.Details details, string shader, int lod)
+    {
+        Game.Run("track01", "frames 1");
+        GameObject sign = new GameObject("Sign");
+        sign.AddComponent<Renderer>().sharedMaterials = new[] { new Material(Shader.Find(shader)) };
+        ShadersManager manager = sign.AddComponent<ShadersManager>();
+        manager.details = details;
+        manager.shaderGroups = new[] { new ShadersManager.ShaderGroup { lowQualityShaderName = "Test/Low", mediumQualityShaderName = "Test/Medium", highQualityShaderName = "Test/High" } };
+        Game.Then("frames 1");
+        Assert.Equal(lod, Shader.Find(shader).maximumLOD);
+    }
+
+    [Theory]
     [InlineData(800, 480, "SD")]
     [InlineData(1024, 600, "")]
     public void TheScreenGetsTheSetItFitsWithOneHudAndOneQuickMenu(int width, int height, string set)
