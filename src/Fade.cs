@@ -18,6 +18,7 @@ public class Fade : MonoBehaviour{
 	
 	public void reset(){
 		play = false;
+		StopAllCoroutines();
 		
 		if(reversed){
 			// Alpha is cast to a byte, so values must lie between 0 and 255.

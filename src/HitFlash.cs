@@ -31,6 +31,7 @@ public class HitFlash : MonoBehaviour {
 		// Coroutines cannot start on an inactive object, so the flash then stays fully visible
 		// until reset.
 		if(gameObject.active){
+			StopAllCoroutines();
 			StartCoroutine(flashEffect());
 		}
 	}

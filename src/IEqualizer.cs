@@ -67,8 +67,8 @@ public abstract class IEqualizer : MonoBehaviour{
 	// Start sampling
 	void OnEnable(){
 		// Coroutines stop when the object is disabled, so sampling is restarted here; on first
-		// activation Start also starts one.
-		StartCoroutine(startEqualizer());
+		// activation Start, which makes the samples, starts it.
+		if(samples != null) StartCoroutine(startEqualizer());
 	}
 	
 	// Rendering shader emmisive color from music

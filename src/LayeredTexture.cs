@@ -12,9 +12,10 @@ public class LayeredTexture{
 				// The third layer is drawn at its own pixel size from the rect's origin; the
 				// others fill the whole rect.
 				if(index == 2){
-					position.width = texture.width;
-					position.height = texture.height;
-					GUI.DrawTexture(position,texture,ScaleMode.ScaleToFit);
+					Rect own = position;
+					own.width = texture.width;
+					own.height = texture.height;
+					GUI.DrawTexture(own,texture,ScaleMode.ScaleToFit);
 				}else{
 					GUI.DrawTexture(position,texture,ScaleMode.ScaleToFit);
 				}

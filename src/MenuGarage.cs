@@ -132,6 +132,7 @@ public class MenuGarage : MonoBehaviour, IExecution
             garage.hide();
 			
             shop.show();
+            garageButtonOn = false;
         }
 		
 		checkQuickMenusesButton(garageButton, garage);
@@ -232,6 +233,7 @@ public class MenuGarage : MonoBehaviour, IExecution
 			options.hide();
 			
 			garage.show();			
+			garageButtonOn = true;
 		}else{
 			// Clears the toggle so the next garage button press opens the garage again.
 			garageButtonOn = false;
@@ -283,6 +285,7 @@ public class MenuGarage : MonoBehaviour, IExecution
 
     public void deny()
     {
-
+		// Drops the quit questions that further presses queued behind this one.
+		StopAllCoroutines();
     }
 }

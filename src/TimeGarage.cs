@@ -53,9 +53,9 @@ public class TimeGarage : APanelGarage
 		currentRace = null;
 		// MenuMode -1 falls to the default branch of RaceType.raceFactory, which builds a
 		// TimeRace.
-		MenuModel.Instance.MenuMode = -1;
 		if(MenuModel.Instance)
 		{
+			MenuModel.Instance.MenuMode = -1;
 			MenuModel.Instance.time.init();
 			// Preselects the first unlocked track in the races list order.
 			foreach(TrackModel race in MenuModel.Instance.races.races)

@@ -46,8 +46,7 @@ public class TunesEqualizer : IEqualizer{
 	}
 	
 	private float scaleRange(float val, float oldMin, float oldMax, float newMin, float newMax){
-		// Only val is scaled, without subtracting oldMin first, so the result is
-		// val*(newMax-newMin)/(oldMax-oldMin)+newMin.
-		return ((val)/((oldMax - oldMin)/ (newMax - newMin)) + newMin);
+		// Maps val from oldMin..oldMax onto newMin..newMax.
+		return ((val - oldMin)/((oldMax - oldMin)/ (newMax - newMin)) + newMin);
 	}
 }
