@@ -214,6 +214,7 @@ public class EnergyAttribute : IAttribute, IDestructable, IDiffSwitchable, IStar
             healthBar.enable();
         // Refilling last keeps the health bar hidden until the ship is unlocked.
         setCurrentEnergy(maxEnergy);
+        destroyed = false;
     }
 
     public int getCurrentEnergy()

@@ -52,14 +52,14 @@ public class CombatTests
         }
 
         Assert.NotNull(destroyed);
-        Assert.True(destroyed.rigidbody.isKinematic);
+        Assert.True(destroyed.rigidbody.isKinematic && destroyed.EnergyAttr.Destroyed);
         int points = global::Race.Instance.Player.PointsAttr.getBonusPoints();
         Assert.True(points >= 100);
         Assert.Contains("POINTS_TEXT active guiText=\"" + points.ToString("00000") + "\"", Game.Then("show HUD(Clone)/POINTS_ANIMATION"));
 
         Game.Then("seconds 2");
         Assert.Equal(100, destroyed.EnergyAttr.getCurrentEnergy());
-        Assert.False(destroyed.rigidbody.isKinematic);
+        Assert.False(destroyed.rigidbody.isKinematic || destroyed.EnergyAttr.Destroyed);
         Assert.True(Vector3.Distance(destroyed.transform.position, destroyed.getRespawnPoint()) < 40f);
     }
 
