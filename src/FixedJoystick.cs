@@ -53,6 +53,7 @@ public class FixedJoystick : Joystick
                         moveJoystick(touchZone.center);
                         if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                         {
+                            hideJoystick();
                             resetPosition();
                         }
                         else

@@ -199,10 +199,10 @@ public class Joystick: MonoBehaviour, ISideChangeable
 		}
 	}
 
-    //Getting all input.
+    //Getting all input, scaled by the sensitivity.
     public Vector2 getInput()
     {
-        return this.input;
+        return this.input * this.sensitivity;
     }
 	
 	public Rect DefaultRect

@@ -94,9 +94,9 @@ public class RaceTests
     }
 
     [Theory]
-    [InlineData(0, "touch 160 300 30 210 300")]
+    [InlineData(0, "touch 160 300 90 260 300")]
     [InlineData(1, "tilt 0 -1 -1")]
-    [InlineData(2, "touch 160 300 30 210 300")]
+    [InlineData(2, "touch 160 300 90 260 300")]
     [InlineData(3, "touch 1180 100 90")]
     [InlineData(4, "touch 1180 100 90")]
     [InlineData(5, "touch 740 100 90")]
@@ -118,13 +118,22 @@ public class RaceTests
     }
 
     [Fact]
-    public void FixedJoystickOnlyTakesTouchesInItsOwnZone()
+    public void FixedJoystickTakesTouchesInItsOwnZoneTurnsBySensitivityAndLetsGoOnRelease()
     {
         // The plain joystick's zone would be the whole bottom-left quarter of the screen.
         Game.RunWith(Prefs(0), "track01");
         Started();
         Game.Then("touch 500 300 90 600 300", "seconds 1");
         Assert.True(Radius() > Scenes.TrackRadius, "radius " + Radius());
+
+        Game.Then("key Escape", "slide QuickMenu(Clone)/Sensitivity 1", "click QuickMenu(Clone)/Resume");
+        Joystick joystick = Player.MoveAttr.joystick;
+        Input.SetTouch(160f, 300f, 10, new Vector2(260f, 300f)); // a full right turn, released after 10 frames
+        GameHost.Frames(5);
+        Assert.Equal(1.2f, Player.MoveAttr.getHorizontal(), 3); // sensitivity 1 plus the minimum 0.2
+        GameHost.Frames(7);
+        Assert.Equal(Vector2.zero, joystick.getInput());
+        Assert.False(joystick.guiTexture.enabled);
     }
 
     [Fact]
