@@ -143,7 +143,7 @@ public class Ship : IShip
 
         RaycastHit hit;
         int layerMask = 1 << 10;
-        if (Physics.Raycast(shipTransform.position, Vector3.down, out hit, (float)layerMask))
+        if (Physics.Raycast(shipTransform.position, Vector3.down, out hit, Mathf.Infinity, layerMask))
         {
             this.trackRotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
 
@@ -284,7 +284,8 @@ public class Ship : IShip
 		// This depends on the exact child path under shipViewer.
 		this.shipViewer.FindChild("modificator/animation/Model").gameObject.SetActiveRecursively(false);
 		
-        this.particles.gameObject.SetActiveRecursively(false);
+        if (this.particles)
+            this.particles.gameObject.SetActiveRecursively(false);
 
         if (this.target != null)
 	    {
@@ -349,7 +350,7 @@ public class Ship : IShip
 		while(!this.state.Equals(STATE.Jump))
 		{
 			RaycastHit hit;
-		    if (Physics.Raycast(shipTransform.position, -shipTransform.up, out hit, (float)layerMask))
+		    if (Physics.Raycast(shipTransform.position, -shipTransform.up, out hit, Mathf.Infinity, layerMask))
 		    {
 				this.trackRotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
 
@@ -375,7 +376,7 @@ public class Ship : IShip
 		while(this.state.Equals(STATE.Jump))
 		{
 			RaycastHit hit;
-		    if (Physics.Raycast(shipTransform.position, -shipTransform.up, out hit, (float)layerMask))
+		    if (Physics.Raycast(shipTransform.position, -shipTransform.up, out hit, Mathf.Infinity, layerMask))
 		    {
 				this.trackRotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
 				if (this.state.Equals(STATE.Jump))
@@ -401,7 +402,7 @@ public class Ship : IShip
 		RaycastHit hit;
 	    do
 	    {
-		    if (Physics.Raycast(shipTransform.position, -shipTransform.up, out hit, (float)layerMask))
+		    if (Physics.Raycast(shipTransform.position, -shipTransform.up, out hit, Mathf.Infinity, layerMask))
 		    {
 				this.trackRotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
 

@@ -147,6 +147,15 @@ public class RaceTests
         Assert.True(((Component)Player).transform.position.y > 1f);
         Assert.InRange(Radius(), Scenes.TrackRadius, Scenes.TrackRadius + Scenes.TrackHalfWidth);
         Assert.True(Player.LapAttr.CurrentWaypoint >= 5, "waypoint " + Player.LapAttr.CurrentWaypoint);
+
+        // A flat trigger lying on the track is not the ground: the hover keeps its height over the ground.
+        float height = ((Component)Player).transform.position.y;
+        BoxCollider pad = new GameObject("Pad").AddComponent<BoxCollider>();
+        pad.isTrigger = true;
+        pad.size = new Vector3(400f, 0.5f, 400f);
+        pad.center = new Vector3(0f, 0.25f, 0f);
+        Game.Then("seconds 2");
+        Assert.Equal(height, ((Component)Player).transform.position.y, 1);
     }
 
     [Fact]
