@@ -16,6 +16,8 @@ public class JoystickPC : Joystick
         // zeros the input.
         if (this.touchZone.Contains(Input.mousePosition) && Input.GetMouseButtonDown(0))
         {
+            // The mouse stands for finger 0, so the joystick follows it until the button is released.
+            this.id = 0;
             this.fingerDown = Input.mousePosition;
 
             this.showJoystick();

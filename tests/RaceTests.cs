@@ -261,8 +261,9 @@ public class RaceTests
             // With the inherited touch loop off, only JoystickPC's Update reads the mouse; the
             // "keyboard" scheme's zone is the bottom-right quarter.
             Player.MoveAttr.joystick.CanBeUsed = false;
-            Game.Then("frames 1", "touch 900 200 180 950 200", "seconds 3");
+            Game.Then("frames 1", "touch 900 200 180 950 250", "seconds 3");
             Assert.IsType<JoystickPC>(Player.MoveAttr.joystick);
+            Assert.Equal(new Vector2(950f, 250f), Player.MoveAttr.joystick.guiTexture.pixelInset.center); // the stick followed the mouse
             Assert.True(Player.LapAttr.CurrentWaypoint >= 4, "waypoint " + Player.LapAttr.CurrentWaypoint);
         }
         finally { Environment.SetEnvironmentVariable("PLATFORM", null); }
