@@ -51,11 +51,12 @@ public class AiPhysic : AutoMoveAttribute, IDiffSwitchable {
 			calculateSpeed();
 			autoMove(precisionAi);
 
-            // Steering is mirrored in LandscapeLeft.
+            // Steering is mirrored in LandscapeLeft; the stored value keeps its sign for the next lerp.
+            float turn = horizontal;
             if (Screen.orientation == ScreenOrientation.LandscapeLeft)
-                horizontal *= -1;
+                turn *= -1;
 
-			ship.turn(horizontal);
+			ship.turn(turn);
 		}
 	}
 

@@ -49,10 +49,10 @@ public class MovementAttribute : IAttribute, IStartable
         buttons = new ScreenButtons();
         buttons.inputTimer = MenuModel.Instance.properties.buttonTurnTime;
         buttons.startValue = MenuModel.Instance.properties.buttonTurnMin;
-        // The first branch runs when WeaponAttr is null and then dereferences it.
-        if (!ship.WeaponAttr)
+        // A ship without a weapon has no aim to scale; one the AI is driving aims with the AI multiplier.
+        if (ship.WeaponAttr && ship.AiAttr && ship.AiAttr.isEnabled())
             ship.WeaponAttr.aimingPrecision *= ship.WeaponAttr.aimingAiMultiplier;
-        else
+        else if (ship.WeaponAttr)
             ship.WeaponAttr.aimingPrecision *= ship.WeaponAttr.aimingPlayerMultiplier;
 
         // Keys must match the control names in the menu properties used below.

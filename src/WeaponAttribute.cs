@@ -22,6 +22,7 @@ public class WeaponAttribute : IAttribute, IStartable
     }
     private bool isShooting = false;
     private bool isReload = false;
+    private int shootingLoops = 0;
 
     void Start()
     {
@@ -78,7 +79,9 @@ public class WeaponAttribute : IAttribute, IStartable
     private IEnumerator shooting()
     {
         // Only one loop runs at a time; isShooting is set in start() and cleared in stop() or
-        // setEnabled(false).
+        // setEnabled(false). A loop that starts while an older one waits out a reload that
+        // setEnabled(false) cleared takes over from it, and the older one ends after its wait.
+        int loop = isReload ? shootingLoops : ++shootingLoops;
         while (!rigidbody.isKinematic && !isReload && isShooting && ship.getState() != IShip.STATE.Jump)
         {
             isReload = true;
@@ -95,6 +98,8 @@ public class WeaponAttribute : IAttribute, IStartable
             // With no weapon the wait is zero, and the loop exits next check because
             // setEnabled(false) cleared isShooting.
             yield return new WaitForSeconds(currentWeapon != null ? currentWeapon.reloadTime : 0.0f);
+            if (loop != shootingLoops)
+                yield break;
             isReload = false;
         }
         if (currentWeapon)
