@@ -82,7 +82,7 @@ public class AutoAimBullet : Bullet{
 		// Velocity is reset every physics step, so the floating force only acts within a single
 		// step.
 		rigidbody.velocity = forward;
-		rigidbody.AddRelativeForce(floatingForce);
+		rigidbody.AddForce(floatingForce);
 	}
 	
 	protected void playSmallEffect(Vector3 point){

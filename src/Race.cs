@@ -333,7 +333,7 @@ public class Race : MonoBehaviour, ISideChanger
         {
             player.HUD.hide();
             player.MoveAttr.setEnabled(false);
-            player.AiAttr = player.AiAttr;
+            player.AiAttr = player.gameObject.AddComponent<AiMovementAttribute>();
 
             // With both acceleration limits set to -10 and high precision, the AI keeps steering
             // the player's ship along the track after the finish.

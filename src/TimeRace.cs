@@ -8,10 +8,10 @@ public class TimeRace : RaceType
 {
 	public override void init ()
 	{
-		laps = MenuModel.Instance.time.laps;
 		rivalsCount = 1;
 		if(MenuModel.Instance)
 		{
+			laps = MenuModel.Instance.time.laps;
 			playerName = new KeyValuePair<string, string>(MenuModel.Instance.profiles.player.profileName, MenuModel.Instance.profiles.player.ShipName);
 			MenuModel.Instance.playlist.playCurrent();
 		}
